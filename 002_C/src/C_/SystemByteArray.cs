@@ -1,0 +1,79 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+ 
+namespace Talvodex
+{
+    ///<summary>
+    /// 提供 <see cref="SystemByteArray" /> 类型的托管实现接口
+    ///</summary>
+    [Guid("61741724-FEDD-4e5b-BC94-833A0F550AB4")]
+    [ClassInterface(ClassInterfaceType.AutoDual)]
+    [ProgId("SystemByteArray")]
+    [ComVisible(true)]
+    public class SystemByteArray
+    {
+        public System.Array array;
+
+        ///<summary>
+        /// 创建SystemByteArray指定长度实例
+        ///</summary>
+        ///<param name="Length">指定SystemByteArray长度参数.</param>
+        ///<COMVisible>True/curr>
+        ///<remarks>该方法用户为VBA提供创建byte[]实例对象支持.</remarks>
+        public void CreateInstance(int Length)
+        {
+            array = Array.CreateInstance(typeof(byte), Length);
+        }
+        
+        ///<summary>
+        /// 创建SystemByteArray非空拷贝对象
+        ///</summary>
+        ///<param name="ArrayObject">伺创建SystemByteArray非空对象.</param>
+        ///<COMVisible>True/curr>
+        ///<remarks>该方法用户为VBA提供创建byte[]实例对象支持.</remarks>
+        public void CreateInstance(object ArrayObject)
+        {
+            Array _arrayobject;
+            _arrayobject = (System.Array)ArrayObject;
+            Array a = Array.CreateInstance(typeof(Byte), _arrayobject.GetLength(0));
+			array = a;
+            for (int i = 0; i < a.GetLength(0); i++)
+            {
+				Byte _b = (Byte)Convert.ToInt32(_arrayobject.GetValue(i));
+                array.SetValue(Convert.ToByte(_b), i);
+            }
+        }
+        ///<summary>
+        /// 获取指定下标的数组值.
+        ///</summary>
+        ///<param name="index">索引号.</param>
+        ///<COMVisible>True/curr>
+        public byte GetValue(int index)
+        {
+            byte a = Convert.ToByte(array.GetValue(index));
+            return a;
+        }
+
+        ///<summary>
+        /// 设置指定下标的数组值.
+        ///</summary>
+        ///<param name="value">设置的值.</param>
+        ///<param name="index">索引号.</param>
+        ///<COMVisible>True/curr>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool SetValue(byte value, int index)
+        {
+            array.SetValue(value, index);
+            return true;
+        }
+        ///<summary>
+        /// 返回托管raw数组.
+        ///</summary>
+        ///<COMVisible>True/curr>
+        public System.Array GetSystemArray()
+        {
+            return array;
+        }
+    }
+}

@@ -978,7 +978,7 @@ namespace Talvodex
 			Sub20.SpiSS_HL = 9;
 			Sub20.SpiSS_H = 15;
 			Sub20.SpiClk_125kHz = 3;
-			Sub20.SpiClk_250kHz = 130;
+			Sub20.SpiClk_250kHz = 2;
 			Sub20.SpiClk_500kHz = 130;
 			Sub20.SpiClk_1MHz = 1;
 			Sub20.SpiClk_2MHz = 129;
@@ -993,7 +993,7 @@ namespace Talvodex
 			Sub20.SpiCpolFall = 8;
 			Sub20.SpiCpolRise = 0;
 			Sub20.BB_I2CStd = 3;
-			Sub20.BB_I2CFast = 0;
+			Sub20.BB_I2CFast = 1;
 			Sub20.BB_I2CFastPlus = 0;
 			Sub20.I2cDisable = 2;
 			Sub20.I2cGce = 1;

@@ -68,7 +68,7 @@ namespace Talvodex
 			I2cGce = 1;
 			I2cDisable = 2;
 			BB_I2CFastPlus = 0;
-			BB_I2CFast = 0;
+			BB_I2CFast = 1;
 			BB_I2CStd = 3;
 			SpiCpolRise = 0;
 			SpiCpolFall = 8;
@@ -83,7 +83,7 @@ namespace Talvodex
 			SpiClk_2MHz = 129;
 			SpiClk_1MHz = 1;
 			SpiClk_500kHz = 130;
-			SpiClk_250kHz = 130;
+			SpiClk_250kHz = 2;
 			SpiClk_125kHz = 3;
 			SpiSS_H = 15;
 			SpiSS_HL = 9;

@@ -1,0 +1,388 @@
+/* Stand-in for the SUB-20 device and its driver library (libsub20): a plain simulated SUB-20 for the tests and the example. Not the maker's code. */
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+
+/*
+ * The simulated device, written down:
+ * - Two devices are attached; sub_open(NULL) opens the first.
+ * - Error codes are those of the Error enum (HID-API_x64/sub20_dnc.cs).
+ * - MDIO: registers per channel, clause 22 (PHY, register) and clause 45 (port, device, address register).
+ */
+enum { E_OK, E_NODEV, E_OPEN, E_SETCONF, E_CLAIM, E_SETA, E_SUBMIT, E_BULKOUT, E_BULKIN, E_BULKINSZ,
+	E_OUTOVF, E_I2C, E_TAGCODE, E_TAGSIZE, E_PARAM, E_SPIDIS, E_NOTSUPPORTED, E_TIMEOUT, E_INIT };
+
+#define DEVICES 2
+#define PWM_OUTPUTS 8
+#define FPWM_OUTPUTS 3
+#define MDIO_CHANNELS 2
+#define MDIO45_REGS 1024
+
+int sub_errno, sub_i2c_status;
+static int debug_level;
+
+struct device {
+	int open;
+	int i2c_sa, i2c_flags, bb_mode, bb_stretch, spi_cfg, rs_cfg, rs_baud, rs_timing[4], fifo_cfg;
+	int pwm_res, pwm_limit, pwm_duty[PWM_OUTPUTS], fpwm_flags, adc_cfg, edge_cfg, wdt[3];
+	double fpwm_freq, fpwm_duty[FPWM_OUTPUTS];
+	unsigned short mdio22[MDIO_CHANNELS][32][32], mdio45_addr[MDIO_CHANNELS][32][32];
+	struct { int used, key; unsigned short value; } mdio45[MDIO45_REGS];
+};
+
+static struct device devices[DEVICES];
+static struct device *handles[DEVICES] = { &devices[0], &devices[1] };
+
+static const char *messages[] = { "Success", "No device", "Can't open device", "Can't set configuration",
+	"Can't claim interface", "Can't set alternate setting", "Can't submit transfer", "Bulk out failed",
+	"Bulk in failed", "Bulk in size mismatch", "Output buffer overflow", "I2C error", "Wrong tag code",
+	"Wrong tag size", "Wrong parameters", "SPI disabled", "Feature not supported", "Timeout",
+	"Device not initialized" };
+
+#define TRACE(...) (debug_level > 0 ? fprintf(stderr, __VA_ARGS__), fputc('\n', stderr) : 0)
+
+/* The device of an open handle, or NULL. */
+static struct device *dev_of(void *h)
+{
+	int i;
+	for (i = 0; i < DEVICES; i++)
+		if (h == (void *)&handles[i] && devices[i].open)
+			return &devices[i];
+	return NULL;
+}
+
+static void defaults(struct device *d)
+{
+	int open = d->open;
+	memset(d, 0, sizeof *d);
+	d->open = open;
+	d->pwm_limit = 255;
+	d->pwm_res = 1;
+}
+
+void *sub_find_devices(void *prev)
+{
+	TRACE("sub_find_devices(%p)", prev);
+	if (prev == NULL)
+		return &devices[0];
+	if (prev == (void *)&devices[0])
+		return &devices[1];
+	return NULL;
+}
+
+void *sub_open(void *dev)
+{
+	int i;
+	TRACE("sub_open(%p)", dev);
+	if (dev == NULL)
+		dev = &devices[0];
+	for (i = 0; i < DEVICES; i++) {
+		if (dev == (void *)&devices[i]) {
+			if (!devices[i].open) {
+				devices[i].open = 1;
+				defaults(&devices[i]);
+			}
+			return &handles[i];
+		}
+	}
+	sub_errno = E_NODEV;
+	return NULL;
+}
+
+int sub_close(void *h)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_close(%p)", h);
+	if (d == NULL)
+		return E_PARAM;
+	d->open = 0;
+	return E_OK;
+}
+
+int sub_reset(void *h)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_reset(%p)", h);
+	if (d == NULL)
+		return E_PARAM;
+	defaults(d);
+	return E_OK;
+}
+
+char *sub_strerror(int errnum)
+{
+	TRACE("sub_strerror(%d)", errnum);
+	if (errnum < 0 || errnum > E_INIT)
+		return "Unknown error";
+	return (char *)messages[errnum];
+}
+
+int sub_set_debug_level(int level)
+{
+	TRACE("sub_set_debug_level(%d)", level);
+	if (level < 0 || level > 3)
+		return E_PARAM;
+	debug_level = level;
+	return E_OK;
+}
+
+int sub_i2c_config(void *h, int sa, int flags)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_i2c_config(%p, %d, %d)", h, sa, flags);
+	if (d == NULL)
+		return E_PARAM;
+	if (sa < 0 || sa > 127 || (flags & ~3))
+		return E_PARAM;
+	d->i2c_sa = sa;
+	d->i2c_flags = flags;
+	return E_OK;
+}
+
+int sub_i2c_start(void *h)
+{
+	TRACE("sub_i2c_start(%p)", h);
+	return dev_of(h) ? E_OK : E_PARAM;
+}
+
+int sub_i2c_stop(void *h)
+{
+	TRACE("sub_i2c_stop(%p)", h);
+	return dev_of(h) ? E_OK : E_PARAM;
+}
+
+int sub_bb_i2c_config(void *h, int mode, int stretch_ms)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_bb_i2c_config(%p, %d, %d)", h, mode, stretch_ms);
+	if (d == NULL)
+		return E_PARAM;
+	if ((mode != 0 && mode != 1 && mode != 3) || stretch_ms < 0)
+		return E_PARAM;
+	d->bb_mode = mode;
+	d->bb_stretch = stretch_ms;
+	return E_OK;
+}
+
+int sub_gpio_wdt_set(void *h, int timeout_ms, int dir, int out)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_gpio_wdt_set(%p, %d, %d, %d)", h, timeout_ms, dir, out);
+	if (d == NULL)
+		return E_PARAM;
+	if (timeout_ms < 0 || timeout_ms > 65535)
+		return E_PARAM;
+	d->wdt[0] = timeout_ms;
+	d->wdt[1] = dir;
+	d->wdt[2] = out;
+	return E_OK;
+}
+
+/* cfg_get NULL: set the configuration; else read it. */
+int sub_spi_config(void *h, int cfg_set, int *cfg_get)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_spi_config(%p, %d, %p)", h, cfg_set, (void *)cfg_get);
+	if (d == NULL)
+		return E_PARAM;
+	if (cfg_get) {
+		*cfg_get = d->spi_cfg;
+		return E_OK;
+	}
+	if (cfg_set < 0 || cfg_set > 0x7FFF)
+		return E_PARAM;
+	d->spi_cfg = cfg_set;
+	return E_OK;
+}
+
+int sub_rs_set_config(void *h, int config, int baud)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_rs_set_config(%p, %d, %d)", h, config, baud);
+	if (d == NULL)
+		return E_PARAM;
+	if ((config & ~0xFF) || baud <= 0 || baud > 2000000)
+		return E_PARAM;
+	d->rs_cfg = config;
+	d->rs_baud = baud;
+	return E_OK;
+}
+
+int sub_rs_timing(void *h, int flags, int tx_space_us, int rx_msg_us, int rx_byte_us)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_rs_timing(%p, %d, %d, %d, %d)", h, flags, tx_space_us, rx_msg_us, rx_byte_us);
+	if (d == NULL)
+		return E_PARAM;
+	if ((flags & ~3) || tx_space_us < 0 || rx_msg_us < 0 || rx_byte_us < 0)
+		return E_PARAM;
+	d->rs_timing[0] = flags;
+	d->rs_timing[1] = tx_space_us;
+	d->rs_timing[2] = rx_msg_us;
+	d->rs_timing[3] = rx_byte_us;
+	return E_OK;
+}
+
+int sub_fifo_config(void *h, int config)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_fifo_config(%p, %d)", h, config);
+	if (d == NULL)
+		return E_PARAM;
+	if (config & ~0x313)
+		return E_PARAM;
+	d->fifo_cfg = config & ~0x100;
+	return E_OK;
+}
+
+int sub_fpwm_config(void *h, double freq_hz, int flags)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_fpwm_config(%p, %g, %d)", h, freq_hz, flags);
+	if (d == NULL)
+		return E_PARAM;
+	if ((flags & ~0xA801) || freq_hz <= 0 || freq_hz > 1000000)
+		return E_PARAM;
+	d->fpwm_freq = freq_hz;
+	d->fpwm_flags = flags;
+	return E_OK;
+}
+
+int sub_fpwm_set(void *h, int n, double duty)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_fpwm_set(%p, %d, %g)", h, n, duty);
+	if (d == NULL)
+		return E_PARAM;
+	if (n < 0 || n >= FPWM_OUTPUTS || duty < 0 || duty > 100)
+		return E_PARAM;
+	d->fpwm_duty[n] = duty;
+	return E_OK;
+}
+
+int sub_pwm_config(void *h, int res_us, int limit)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_pwm_config(%p, %d, %d)", h, res_us, limit);
+	if (d == NULL)
+		return E_PARAM;
+	if (res_us <= 0 || limit < 0 || limit > 255)
+		return E_PARAM;
+	d->pwm_res = res_us;
+	d->pwm_limit = limit;
+	return E_OK;
+}
+
+int sub_pwm_set(void *h, int n, int duty)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_pwm_set(%p, %d, %d)", h, n, duty);
+	if (d == NULL)
+		return E_PARAM;
+	if (n < 0 || n >= PWM_OUTPUTS || duty < 0 || duty > d->pwm_limit)
+		return E_PARAM;
+	d->pwm_duty[n] = duty;
+	return E_OK;
+}
+
+int sub_adc_config(void *h, int flags)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_adc_config(%p, %d)", h, flags);
+	if (d == NULL)
+		return E_PARAM;
+	if (flags & ~0x80C0)
+		return E_PARAM;
+	d->adc_cfg = flags;
+	return E_OK;
+}
+
+/* get NULL: set the configuration; else read it. */
+int sub_edge_config(void *h, int set, int *get)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_edge_config(%p, %d, %p)", h, set, (void *)get);
+	if (d == NULL)
+		return E_PARAM;
+	if (get) {
+		*get = d->edge_cfg;
+		return E_OK;
+	}
+	if (set & ~0xFF)
+		return E_PARAM;
+	d->edge_cfg = set;
+	return E_OK;
+}
+
+/* Clause 22: op 0x81 writes data to (phyad, regad), 0x82 reads it into *content. */
+static int mdio22(struct device *d, int channel, int op, int phyad, int regad, int data, int *content)
+{
+	if (phyad < 0 || phyad > 31 || regad < 0 || regad > 31)
+		return E_PARAM;
+	if (op == 0x81) {
+		if (data < 0 || data > 0xFFFF)
+			return E_PARAM;
+		d->mdio22[channel][phyad][regad] = data;
+	} else if (op == 0x82 && content) {
+		*content = d->mdio22[channel][phyad][regad];
+	} else {
+		return E_PARAM;
+	}
+	return E_OK;
+}
+
+/* Clause 45: op 0 sets the address register of (prtad, devad), 1 writes, 2 reads and advances the address, 3 reads. */
+static int mdio45(struct device *d, int channel, int op, int prtad, int devad, int data, int *content)
+{
+	int i, key, free = -1;
+	unsigned short *addr;
+	if (prtad < 0 || prtad > 31 || devad < 0 || devad > 31 || op < 0 || op > 3 || (op > 1 && !content))
+		return E_PARAM;
+	if (op < 2 && (data < 0 || data > 0xFFFF))
+		return E_PARAM;
+	addr = &d->mdio45_addr[channel][prtad][devad];
+	if (op == 0) {
+		*addr = data;
+		return E_OK;
+	}
+	key = ((channel * 32 + prtad) * 32 + devad) << 16 | *addr;
+	for (i = 0; i < MDIO45_REGS; i++) {
+		if (d->mdio45[i].used && d->mdio45[i].key == key)
+			break;
+		if (!d->mdio45[i].used && free < 0)
+			free = i;
+	}
+	if (op == 1) {
+		if (i == MDIO45_REGS) {
+			if (free < 0)
+				return E_OUTOVF;
+			i = free;
+			d->mdio45[i].used = 1;
+			d->mdio45[i].key = key;
+		}
+		d->mdio45[i].value = data;
+		return E_OK;
+	}
+	*content = i == MDIO45_REGS ? 0 : d->mdio45[i].value;
+	if (op == 2)
+		(*addr)++;
+	return E_OK;
+}
+
+int sub_mdio22(void *h, int op, int phyad, int regad, int data, int *content)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_mdio22(%p, %d, %d, %d, %d, %p)", h, op, phyad, regad, data, (void *)content);
+	if (d == NULL)
+		return E_PARAM;
+	return mdio22(d, 0, op, phyad, regad, data, content);
+}
+
+int sub_mdio45(void *h, int op, int prtad, int devad, int data, int *content)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_mdio45(%p, %d, %d, %d, %d, %p)", h, op, prtad, devad, data, (void *)content);
+	if (d == NULL)
+		return E_PARAM;
+	return mdio45(d, 0, op, prtad, devad, data, content);
+}

@@ -1,0 +1,139 @@
+using System;
+using Talvodex;
+using Xunit;
+
+// The device stand-in keeps one state per process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Sub20Tests
+{
+	public class Sub20Tests
+	{
+		private static Sub20 OpenFirst()
+		{
+			Sub20 dev = new Sub20();
+			Assert.True(dev.Open(0));
+			return dev;
+		}
+
+		private static void AssertFails(bool result, Sub20 dev, int error)
+		{
+			Assert.False(result);
+			Assert.Equal(error, dev.GetLastError());
+		}
+
+		[Fact]
+		public void FindsBothDevicesThenNone()
+		{
+			using (Sub20Enum devices = new Sub20Enum())
+			{
+				ulong first = devices.GetNext(0);
+				ulong second = devices.GetNext(first);
+				Assert.NotEqual(0UL, first);
+				Assert.NotEqual(0UL, second);
+				Assert.NotEqual(first, second);
+				Assert.Equal(0UL, devices.GetNext(second));
+				Assert.Equal((long)second, devices.GetNextEx(devices.GetNextEx(0)));
+				Assert.True(devices.SetDebugLevel(0));
+				Assert.False(devices.SetDebugLevel(4));
+			}
+		}
+
+		[Fact]
+		public void OpensClosesAndHandsOverHandles()
+		{
+			Sub20Enum devices = new Sub20Enum();
+			using (Sub20 dev = new Sub20())
+			{
+				Assert.True(dev.OpenEx(devices.GetNextEx(devices.GetNextEx(0))));
+				ulong handle = 0;
+				long handle_i = 0;
+				Assert.True(dev.GetHandle(ref handle));
+				Assert.True(dev.GetHandle_i(ref handle_i));
+				Assert.NotEqual(0UL, handle);
+				Assert.Equal((long)handle, handle_i);
+				Assert.True(dev.Close());
+				AssertFails(dev.Close(), dev, 18);
+				Assert.True(dev.Open(devices.GetNext(0)));
+				Assert.True(dev.GetHandle(ref handle));
+				Assert.True(dev.CloseHandle(handle));
+				Assert.False(dev.CloseHandle_i((long)handle));
+				Assert.NotEqual(0, dev.GetLastError());
+			}
+		}
+
+		[Fact]
+		public void OpenOfUnknownDeviceFailsWithDriverError()
+		{
+			using (Sub20 dev = new Sub20())
+			{
+				AssertFails(dev.Open(12345), dev, 1);
+				Assert.Equal("No device", dev.GetStrError(dev.GetLastError()));
+				Assert.False(string.IsNullOrEmpty(dev.GetStrError(18)));
+			}
+		}
+
+		[Fact]
+		public void CallsWithoutOpenDeviceFailWithInit()
+		{
+			Sub20 dev = new Sub20();
+			AssertFails(dev.Reset(), dev, 18);
+			AssertFails(dev.PWM_SetConfig(10, 100), dev, 18);
+			AssertFails(dev.I2C_SetConfig(0, 0), dev, 18);
+		}
+
+		[Fact]
+		public void ResetRestoresDefaults()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Assert.True(dev.PWM_SetConfig(10, 100));
+				AssertFails(dev.PWM_SetDutyCycle(0, 200), dev, 14);
+				Assert.True(dev.Reset());
+				Assert.True(dev.PWM_SetDutyCycle(0, 200));
+			}
+		}
+
+		[Fact]
+		public void PwmFastPwmAndEdgeSetAndRefused()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Assert.True(dev.PWM_SetConfig(10, 100));
+				Assert.True(dev.PWM_SetDutyCycle(7, 100));
+				AssertFails(dev.PWM_SetDutyCycle(8, 50), dev, 14);
+				Assert.True(dev.FPWM_SetConfig(1000f, Sub20.FpwmEnable | Sub20.FpwmEn0));
+				Assert.True(dev.FPWM_SetDutyCycle(0, 25.5f));
+				AssertFails(dev.FPWM_SetDutyCycle(3, 10f), dev, 14);
+				AssertFails(dev.FPWM_Config(-1f, Sub20.FpwmEnable), dev, 14);
+				Assert.True(dev.Edge_SetConfig(3));
+				AssertFails(dev.Edge_SetConfig_i(0x100), dev, 14);
+			}
+		}
+
+		[Fact]
+		public void SpeedConstantsMatchTheDevice()
+		{
+			// Spi.ClockRate250kHz and I2cSpeedMode.Fast.
+			Assert.Equal(2, Sub20.SpiClk_250kHz);
+			Assert.Equal(1, Sub20.BB_I2CFast);
+		}
+
+		[Fact]
+		public void ArrayHelpersConvertTheGivenArray()
+		{
+			SystemByteArray bytes = new SystemByteArray();
+			bytes.CreateInstance(new int[] { 1, 255 });
+			Assert.IsType<byte[]>(bytes.GetSystemArray());
+			Assert.Equal((byte)255, bytes.GetValue(1));
+			Assert.True(bytes.SetValue(7, 0));
+			Assert.Equal(new byte[] { 7, 255 }, (byte[])bytes.GetSystemArray());
+			SystemInt32Array ints = new SystemInt32Array();
+			ints.CreateInstance(new byte[] { 3, 200 });
+			Assert.Equal(new int[] { 3, 200 }, (int[])ints.GetSystemArray());
+			ints.CreateInstance(2);
+			Assert.True(ints.SetValue(-5, 1));
+			Assert.Equal(-5, ints.GetValue(1));
+		}
+	}
+}

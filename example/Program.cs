@@ -1,7 +1,7 @@
 using System;
 using Talvodex;
 
-// Lists the SUB-20 devices, opens the first and closes it.
+// Lists the SUB-20 devices, opens the first and talks to its I2C interface.
 class Program
 {
 	static int Main()
@@ -20,6 +20,13 @@ class Program
 				return 1;
 			}
 			Console.WriteLine("opened device 0x{0:X}", first);
+			byte[] slaves = new byte[128];
+			int count = 0;
+			byte[] data = new byte[4];
+			if (dev.I2C_Scan(slaves, ref count) && count > 0 && dev.I2C_Read(slaves[0], 0, 1, data))
+			{
+				Console.WriteLine("I2C: {0} slave(s), 0x{1:X2} reads {2}", count, slaves[0], BitConverter.ToString(data));
+			}
 			Console.WriteLine(dev.Close() ? "closed" : "close failed");
 		}
 		return 0;

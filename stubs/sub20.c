@@ -8,6 +8,9 @@
  * - Two devices are attached; sub_open(NULL) opens the first.
  * - Error codes are those of the Error enum (HID-API_x64/sub20_dnc.cs).
  * - MDIO: registers per channel, clause 22 (PHY, register) and clause 45 (port, device, address register).
+ * - I2C: the hardware bus and each bit-bang channel 0-3 hold one EEPROM-like slave at 0x50 with 256 bytes. The memory
+ *   address (or, with none, the first byte written) sets its pointer; writes store from there, reads continue from
+ *   there. Any other address does not answer: Error.I2C, and sub_i2c_status 0x20 until a transfer succeeds.
  */
 enum { E_OK, E_NODEV, E_OPEN, E_SETCONF, E_CLAIM, E_SETA, E_SUBMIT, E_BULKOUT, E_BULKIN, E_BULKINSZ,
 	E_OUTOVF, E_I2C, E_TAGCODE, E_TAGSIZE, E_PARAM, E_SPIDIS, E_NOTSUPPORTED, E_TIMEOUT, E_INIT };
@@ -17,6 +20,8 @@ enum { E_OK, E_NODEV, E_OPEN, E_SETCONF, E_CLAIM, E_SETA, E_SUBMIT, E_BULKOUT, E
 #define FPWM_OUTPUTS 3
 #define MDIO_CHANNELS 2
 #define MDIO45_REGS 1024
+#define I2C_SLAVE 0x50
+#define BB_CHANNELS 4
 
 int sub_errno, sub_i2c_status;
 static int debug_level;
@@ -28,6 +33,7 @@ struct device {
 	double fpwm_freq, fpwm_duty[FPWM_OUTPUTS];
 	unsigned short mdio22[MDIO_CHANNELS][32][32], mdio45_addr[MDIO_CHANNELS][32][32];
 	struct { int used, key; unsigned short value; } mdio45[MDIO45_REGS];
+	struct i2c_bus { unsigned char mem[256], ptr; } i2c, bb[BB_CHANNELS];
 };
 
 static struct device devices[DEVICES];
@@ -386,3 +392,109 @@ int sub_mdio45(void *h, int op, int prtad, int devad, int data, int *content)
 		return E_PARAM;
 	return mdio45(d, 0, op, prtad, devad, data, content);
 }
+
+static int i2c_scan(int *slave_cnt, char *slave_buf)
+{
+	slave_buf[0] = I2C_SLAVE;
+	*slave_cnt = 1;
+	sub_i2c_status = 0;
+	return E_OK;
+}
+
+/* Reads (write 0) or writes sz bytes at the slave's pointer, after ma_sz bytes of memory address set it. */
+static int i2c_xfer(struct i2c_bus *bus, int write, int sa, int ma, int ma_sz, char *buf, int sz)
+{
+	int i;
+	if (ma_sz < 0 || ma_sz > 4 || sz < 0)
+		return E_PARAM;
+	if (sa != I2C_SLAVE) {
+		sub_i2c_status = 0x20;
+		return E_I2C;
+	}
+	if (ma_sz > 0) {
+		bus->ptr = ma;
+	} else if (write && sz > 0) {
+		bus->ptr = buf[0];
+		buf++;
+		sz--;
+	}
+	for (i = 0; i < sz; i++, bus->ptr++) {
+		if (write)
+			bus->mem[bus->ptr] = buf[i];
+		else
+			buf[i] = bus->mem[bus->ptr];
+	}
+	sub_i2c_status = 0;
+	return E_OK;
+}
+
+int sub_i2c_scan(void *h, int *slave_cnt, char *slave_buf)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_i2c_scan(%p, %p, %p)", h, (void *)slave_cnt, (void *)slave_buf);
+	if (d == NULL)
+		return E_PARAM;
+	return i2c_scan(slave_cnt, slave_buf);
+}
+
+int sub_i2c_read(void *h, int sa, int ma, int ma_sz, char *buf, int sz)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_i2c_read(%p, %d, %d, %d, %p, %d)", h, sa, ma, ma_sz, (void *)buf, sz);
+	if (d == NULL)
+		return E_PARAM;
+	return i2c_xfer(&d->i2c, 0, sa, ma, ma_sz, buf, sz);
+}
+
+int sub_i2c_write(void *h, int sa, int ma, int ma_sz, char *buf, int sz)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_i2c_write(%p, %d, %d, %d, %p, %d)", h, sa, ma, ma_sz, (void *)buf, sz);
+	if (d == NULL)
+		return E_PARAM;
+	return i2c_xfer(&d->i2c, 1, sa, ma, ma_sz, buf, sz);
+}
+
+/* Records: slave address, 0 write / 1 read, byte count n, then n data bytes. */
+int sub_i2c_hs_rw(void *h, int mcode, char *records, int sz)
+{
+	struct device *d = dev_of(h);
+	int i, n, rc;
+	TRACE("sub_i2c_hs_rw(%p, %d, %p, %d)", h, mcode, (void *)records, sz);
+	if (d == NULL)
+		return E_PARAM;
+	if (mcode < 0x08 || mcode > 0x0F)
+		return E_PARAM;
+	for (i = 0; i < sz; i += 3 + n) {
+		n = i + 2 < sz ? (unsigned char)records[i + 2] : 0;
+		if (i + 3 + n > sz || (records[i + 1] != 0 && records[i + 1] != 1))
+			return E_PARAM;
+		rc = i2c_xfer(&d->i2c, records[i + 1] == 0, (unsigned char)records[i], 0, 0, records + i + 3, n);
+		if (rc != E_OK)
+			return rc;
+	}
+	return E_OK;
+}
+
+int sub_bb_i2c_scan(void *h, int channel, int *slave_cnt, char *slave_buf)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_bb_i2c_scan(%p, %d, %p, %p)", h, channel, (void *)slave_cnt, (void *)slave_buf);
+	if (d == NULL)
+		return E_PARAM;
+	if (channel < 0 || channel >= BB_CHANNELS)
+		return E_PARAM;
+	return i2c_scan(slave_cnt, slave_buf);
+}
+
+int sub_bb_i2c_read(void *h, int channel, int sa, int ma, int ma_sz, char *buf, int sz)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_bb_i2c_read(%p, %d, %d, %d, %d, %p, %d)", h, channel, sa, ma, ma_sz, (void *)buf, sz);
+	if (d == NULL)
+		return E_PARAM;
+	if (channel < 0 || channel >= BB_CHANNELS)
+		return E_PARAM;
+	return i2c_xfer(&d->bb[channel], 0, sa, ma, ma_sz, buf, sz);
+}
+

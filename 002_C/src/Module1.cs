@@ -119,5 +119,23 @@ namespace Talvodex
 
 		[DllImport("sub20")]
 		public static extern int sub_edge_config(void* h, int set, int* get);
+
+		[DllImport("sub20")]
+		public static extern int sub_i2c_scan(void* h, int* slave_cnt, byte* slave_buf);
+
+		[DllImport("sub20")]
+		public static extern int sub_i2c_read(void* h, int sa, int ma, int ma_sz, byte* buf, int sz);
+
+		[DllImport("sub20")]
+		public static extern int sub_i2c_write(void* h, int sa, int ma, int ma_sz, byte* buf, int sz);
+
+		[DllImport("sub20")]
+		public static extern int sub_i2c_hs_rw(void* h, int mcode, byte* records, int sz);
+
+		[DllImport("sub20")]
+		public static extern int sub_bb_i2c_scan(void* h, int channel, int* slave_cnt, byte* slave_buf);
+
+		[DllImport("sub20")]
+		public static extern int sub_bb_i2c_read(void* h, int channel, int sa, int ma, int ma_sz, byte* buf, int sz);
 	}
 }

@@ -77,9 +77,10 @@ namespace Sub20Tests
 		public void CallsWithoutOpenDeviceFailWithInit()
 		{
 			Sub20 dev = new Sub20();
+			int count = 0;
 			AssertFails(dev.Reset(), dev, 18);
 			AssertFails(dev.PWM_SetConfig(10, 100), dev, 18);
-			AssertFails(dev.I2C_SetConfig(0, 0), dev, 18);
+			AssertFails(dev.I2C_Scan(new byte[8], ref count), dev, 18);
 		}
 
 		[Fact]
@@ -134,6 +135,73 @@ namespace Sub20Tests
 			ints.CreateInstance(2);
 			Assert.True(ints.SetValue(-5, 1));
 			Assert.Equal(-5, ints.GetValue(1));
+		}
+
+		[Fact]
+		public void I2cWritesAndReadsBackTheSlave()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Assert.True(dev.I2C_SetConfig(0, 0));
+				Array slaves = new byte[128];
+				int count = 0;
+				Assert.True(dev.I2C_Scan_r(ref slaves, ref count));
+				Assert.Equal(1, count);
+				Assert.Equal((byte)0x50, ((byte[])slaves)[0]);
+				Assert.True(dev.I2C_Transfer(0x50, new byte[] { 0x10, 1, 2, 3 }, new byte[0]));
+				byte[] read = new byte[3];
+				Assert.True(dev.I2C_Read(0x50, 0x10, 1, read));
+				Assert.Equal(new byte[] { 1, 2, 3 }, read);
+				read = new byte[2];
+				Assert.True(dev.I2C_Transfer(0x50, new byte[] { 0x11 }, read));
+				Assert.Equal(new byte[] { 2, 3 }, read);
+				AssertFails(dev.I2C_Read(0x50, 0, 5, read), dev, 14);
+			}
+		}
+
+		[Fact]
+		public void I2cAbsentSlaveSetsStatusUntilASuccess()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				AssertFails(dev.I2C_Read(0x51, 0, 1, new byte[1]), dev, 11);
+				Assert.NotEqual(0, dev.I2C_GetStatus());
+				Assert.True(dev.I2C_Read(0x50, 0, 1, new byte[1]));
+				Assert.Equal(0, dev.I2C_GetStatus());
+			}
+		}
+
+		[Fact]
+		public void I2cHighSpeedRecordsRunInOrder()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Array records = new byte[] { 0x50, 0, 3, 0x20, 7, 8, 0x50, 0, 1, 0x20, 0x50, 1, 2, 0, 0 };
+				Assert.True(dev.I2C_HS_ReadWrite_r(0x08, ref records));
+				Assert.Equal(new byte[] { 7, 8 }, new byte[] { ((byte[])records)[13], ((byte[])records)[14] });
+				AssertFails(dev.I2C_HS_ReadWrite(0x07, records), dev, 14);
+				AssertFails(dev.I2C_HS_ReadWrite(0x08, new byte[] { 0x50, 1, 4, 0 }), dev, 14);
+			}
+		}
+
+		[Fact]
+		public void I2cBitBangScansAndReadsAChannel()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Assert.True(dev.I2C_BB_SetConfig(Sub20.BB_I2CFast, 10));
+				AssertFails(dev.I2C_BB_SetConfig(2, 10), dev, 14);
+				byte[] slaves = new byte[128];
+				int count = 0;
+				Assert.True(dev.I2C_BB_Scan(3, slaves, ref count));
+				Assert.Equal(1, count);
+				Assert.Equal((byte)0x50, slaves[0]);
+				Array read = new byte[] { 9, 9 };
+				Assert.True(dev.I2C_BB_Read_r(3, 0x50, 0x40, 1, ref read));
+				Assert.Equal(new byte[2], read);
+				AssertFails(dev.I2C_BB_Read(4, 0x50, 0, 1, read), dev, 14);
+				AssertFails(dev.I2C_BB_Read(3, 0x51, 0, 1, read), dev, 11);
+			}
 		}
 	}
 }

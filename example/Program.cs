@@ -1,7 +1,7 @@
 using System;
 using Talvodex;
 
-// Lists the SUB-20 devices, opens the first and talks to its I2C interface.
+// Lists the SUB-20 devices, opens the first and talks to its I2C and SPI interfaces.
 class Program
 {
 	static int Main()
@@ -26,6 +26,11 @@ class Program
 			if (dev.I2C_Scan(slaves, ref count) && count > 0 && dev.I2C_Read(slaves[0], 0, 1, data))
 			{
 				Console.WriteLine("I2C: {0} slave(s), 0x{1:X2} reads {2}", count, slaves[0], BitConverter.ToString(data));
+			}
+			byte[] spi = { 0xA5, 0x5A };
+			if (dev.SPI_SetConfig(Sub20.SpiEnable | Sub20.SpiClk_1MHz) && dev.SPI_Transfer(spi, 0, Sub20.SpiSS_LO))
+			{
+				Console.WriteLine("SPI: sent A5-5A, received {0}", BitConverter.ToString(spi));
 			}
 			Console.WriteLine(dev.Close() ? "closed" : "close failed");
 		}

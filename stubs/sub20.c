@@ -11,6 +11,12 @@
  * - I2C: the hardware bus and each bit-bang channel 0-3 hold one EEPROM-like slave at 0x50 with 256 bytes. The memory
  *   address (or, with none, the first byte written) sets its pointer; writes store from there, reads continue from
  *   there. Any other address does not answer: Error.I2C, and sub_i2c_status 0x20 until a transfer succeeds.
+ * - SPI: the slave is a shift register; each transfer (SPI, SDIO or ESS) returns the bytes it received in the
+ *   transfer before (zeros at first). Every SPI call fails with Error.SpiDis unless the SPI configuration holds 0x40.
+ * - UART: looped back; what is sent waits in a receive buffer until read. While the FIFO selects the UART (0x02),
+ *   sub_fifo_read reads from that same buffer.
+ * - ADC inputs: GND 0, the 1.1 V reference 450, single-ended channels 0-7 below; a differential channel Dxy reads
+ *   channel x less channel y.
  */
 enum { E_OK, E_NODEV, E_OPEN, E_SETCONF, E_CLAIM, E_SETA, E_SUBMIT, E_BULKOUT, E_BULKIN, E_BULKINSZ,
 	E_OUTOVF, E_I2C, E_TAGCODE, E_TAGSIZE, E_PARAM, E_SPIDIS, E_NOTSUPPORTED, E_TIMEOUT, E_INIT };
@@ -22,6 +28,10 @@ enum { E_OK, E_NODEV, E_OPEN, E_SETCONF, E_CLAIM, E_SETA, E_SUBMIT, E_BULKOUT, E
 #define MDIO45_REGS 1024
 #define I2C_SLAVE 0x50
 #define BB_CHANNELS 4
+#define SPI_MAX 4096
+#define RS_MAX 4096
+
+static const int adc_inputs[8] = { 100, 200, 300, 400, 500, 600, 700, 800 };
 
 int sub_errno, sub_i2c_status;
 static int debug_level;
@@ -34,6 +44,9 @@ struct device {
 	unsigned short mdio22[MDIO_CHANNELS][32][32], mdio45_addr[MDIO_CHANNELS][32][32];
 	struct { int used, key; unsigned short value; } mdio45[MDIO45_REGS];
 	struct i2c_bus { unsigned char mem[256], ptr; } i2c, bb[BB_CHANNELS];
+	unsigned int gpio_dir, gpio_out, gpiob_dir, gpiob_out;
+	unsigned char spi_last[SPI_MAX], rs_rx[RS_MAX];
+	int spi_last_sz, rs_rx_len;
 };
 
 static struct device devices[DEVICES];
@@ -238,6 +251,8 @@ int sub_fifo_config(void *h, int config)
 	if (config & ~0x313)
 		return E_PARAM;
 	d->fifo_cfg = config & ~0x100;
+	if (config & 0x100)
+		d->rs_rx_len = 0;
 	return E_OK;
 }
 
@@ -496,5 +511,167 @@ int sub_bb_i2c_read(void *h, int channel, int sa, int ma, int ma_sz, char *buf, 
 	if (channel < 0 || channel >= BB_CHANNELS)
 		return E_PARAM;
 	return i2c_xfer(&d->bb[channel], 0, sa, ma, ma_sz, buf, sz);
+}
+
+/* The bits of set selected by mask go into the register; get, if given, receives the register. */
+static int gpio_reg(unsigned int *reg, int set, int *get, int mask)
+{
+	*reg = (*reg & ~(unsigned int)mask) | ((unsigned int)set & (unsigned int)mask);
+	if (get)
+		*get = (int)*reg;
+	return E_OK;
+}
+
+int sub_gpio_config(void *h, int set, int *get, int mask)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_gpio_config(%p, %d, %p, %d)", h, set, (void *)get, mask);
+	return d ? gpio_reg(&d->gpio_dir, set, get, mask) : E_PARAM;
+}
+
+int sub_gpio_write(void *h, int set, int *get, int mask)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_gpio_write(%p, %d, %p, %d)", h, set, (void *)get, mask);
+	return d ? gpio_reg(&d->gpio_out, set, get, mask) : E_PARAM;
+}
+
+int sub_gpiob_config(void *h, int set, int *get, int mask)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_gpiob_config(%p, %d, %p, %d)", h, set, (void *)get, mask);
+	return d ? gpio_reg(&d->gpiob_dir, set, get, mask) : E_PARAM;
+}
+
+int sub_gpiob_write(void *h, int set, int *get, int mask)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_gpiob_write(%p, %d, %p, %d)", h, set, (void *)get, mask);
+	return d ? gpio_reg(&d->gpiob_out, set, get, mask) : E_PARAM;
+}
+
+/* The shift register: in receives in_sz bytes of the transfer before, then the out_sz bytes of out (zeros without out) are kept. */
+static int spi_shift(struct device *d, char *out_buf, int out_sz, char *in_buf, int in_sz)
+{
+	unsigned char last[SPI_MAX];
+	int i, last_sz = d->spi_last_sz;
+	if (!(d->spi_cfg & 0x40))
+		return E_SPIDIS;
+	if (out_sz < 0 || out_sz > SPI_MAX || in_sz < 0)
+		return E_PARAM;
+	memcpy(last, d->spi_last, last_sz);
+	for (i = 0; i < out_sz; i++)
+		d->spi_last[i] = out_buf ? out_buf[i] : 0;
+	d->spi_last_sz = out_sz;
+	for (i = 0; in_buf && i < in_sz; i++)
+		in_buf[i] = i < last_sz ? last[i] : 0;
+	return E_OK;
+}
+
+int sub_spi_transfer(void *h, char *out_buf, char *in_buf, int sz, int ss_config)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_spi_transfer(%p, %p, %p, %d, %d)", h, (void *)out_buf, (void *)in_buf, sz, ss_config);
+	if (d == NULL)
+		return E_PARAM;
+	if (ss_config < 0 || ss_config > 0x7F)
+		return E_PARAM;
+	return spi_shift(d, out_buf, sz, in_buf, sz);
+}
+
+int sub_spi_transfer_ess(void *h, char *out_buf, char *in_buf, int sz, char *ess)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_spi_transfer_ess(%p, %p, %p, %d, \"%s\")", h, (void *)out_buf, (void *)in_buf, sz, ess ? ess : "");
+	if (d == NULL)
+		return E_PARAM;
+	if (ess == NULL || ess[0] == 0)
+		return E_PARAM;
+	return spi_shift(d, out_buf, sz, in_buf, sz);
+}
+
+int sub_sdio_transfer(void *h, char *out_buf, char *in_buf, int out_sz, int in_sz, int ss_config)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_sdio_transfer(%p, %p, %p, %d, %d, %d)", h, (void *)out_buf, (void *)in_buf, out_sz, in_sz, ss_config);
+	if (d == NULL)
+		return E_PARAM;
+	if (ss_config < 0 || ss_config > 0x7F)
+		return E_PARAM;
+	return spi_shift(d, out_buf, out_sz, in_buf, in_sz);
+}
+
+/* Takes up to sz bytes from the receive buffer into buf; returns their count. */
+static int rs_take(struct device *d, char *buf, int sz)
+{
+	int n = sz < d->rs_rx_len ? sz : d->rs_rx_len;
+	memcpy(buf, d->rs_rx, n);
+	memmove(d->rs_rx, d->rs_rx + n, d->rs_rx_len - n);
+	d->rs_rx_len -= n;
+	return n;
+}
+
+int sub_rs_xfer(void *h, char *tx, int tx_sz, char *rx, int rx_sz)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_rs_xfer(%p, %p, %d, %p, %d)", h, (void *)tx, tx_sz, (void *)rx, rx_sz);
+	if (d == NULL || tx_sz < 0 || rx_sz < 0) {
+		sub_errno = E_PARAM;
+		return -1;
+	}
+	if (tx_sz > RS_MAX - d->rs_rx_len) {
+		sub_errno = E_OUTOVF;
+		return -1;
+	}
+	memcpy(d->rs_rx + d->rs_rx_len, tx, tx_sz);
+	d->rs_rx_len += tx_sz;
+	return rs_take(d, rx, rx_sz);
+}
+
+int sub_fifo_read(void *h, char *buf, int sz, int to_ms)
+{
+	struct device *d = dev_of(h);
+	TRACE("sub_fifo_read(%p, %p, %d, %d)", h, (void *)buf, sz, to_ms);
+	if (d == NULL || sz < 0 || to_ms < 0) {
+		sub_errno = E_PARAM;
+		return -1;
+	}
+	if (!(d->fifo_cfg & 0x02))
+		return 0;
+	return rs_take(d, buf, sz);
+}
+
+static int adc_value(int mux, int *value)
+{
+	if (mux >= 0 && mux <= 7)
+		*value = adc_inputs[mux];
+	else if (mux == 9 || mux == 11)
+		*value = adc_inputs[1] - adc_inputs[0];
+	else if (mux == 13 || mux == 15)
+		*value = adc_inputs[3] - adc_inputs[2];
+	else if (mux >= 16 && mux <= 23 && mux != 17)
+		*value = adc_inputs[mux - 16] - adc_inputs[1];
+	else if (mux >= 24 && mux <= 29 && mux != 26)
+		*value = adc_inputs[mux - 24] - adc_inputs[2];
+	else if (mux == 30)
+		*value = 450;
+	else if (mux == 31)
+		*value = 0;
+	else
+		return E_PARAM;
+	return E_OK;
+}
+
+int sub_adc_read(void *h, int *data, int *mux, int reads)
+{
+	struct device *d = dev_of(h);
+	int i;
+	TRACE("sub_adc_read(%p, %p, %p, %d)", h, (void *)data, (void *)mux, reads);
+	if (d == NULL)
+		return E_PARAM;
+	for (i = 0; i < reads; i++)
+		if (adc_value(mux[i], &data[i]) != E_OK)
+			return E_PARAM;
+	return E_OK;
 }
 

@@ -137,5 +137,35 @@ namespace Talvodex
 
 		[DllImport("sub20")]
 		public static extern int sub_bb_i2c_read(void* h, int channel, int sa, int ma, int ma_sz, byte* buf, int sz);
+
+		[DllImport("sub20")]
+		public static extern int sub_gpio_config(void* h, int set, int* get, int mask);
+
+		[DllImport("sub20")]
+		public static extern int sub_gpio_write(void* h, int set, int* get, int mask);
+
+		[DllImport("sub20")]
+		public static extern int sub_gpiob_config(void* h, int set, int* get, int mask);
+
+		[DllImport("sub20")]
+		public static extern int sub_gpiob_write(void* h, int set, int* get, int mask);
+
+		[DllImport("sub20")]
+		public static extern int sub_spi_transfer(void* h, byte* out_buf, byte* in_buf, int sz, int ss_config);
+
+		[DllImport("sub20")]
+		public static extern int sub_spi_transfer_ess(void* h, byte* out_buf, byte* in_buf, int sz, string ess);
+
+		[DllImport("sub20")]
+		public static extern int sub_sdio_transfer(void* h, byte* out_buf, byte* in_buf, int out_sz, int in_sz, int ss_config);
+
+		[DllImport("sub20")]
+		public static extern int sub_rs_xfer(void* h, byte* tx, int tx_sz, byte* rx, int rx_sz);
+
+		[DllImport("sub20")]
+		public static extern int sub_fifo_read(void* h, byte* buf, int sz, int to_ms);
+
+		[DllImport("sub20")]
+		public static extern int sub_adc_read(void* h, int* data, int* mux, int reads);
 	}
 }

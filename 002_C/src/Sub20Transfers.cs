@@ -128,5 +128,256 @@ namespace Talvodex
 			this.last_err = number;
 			return 0 == number;
 		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool GPIO_SetConfig(uint config, uint mask)
+		{
+			void* h;
+			int number;
+			int get;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			number = Module1.sub_gpio_config(h, (int)config, &get, (int)mask);
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool GPIO_Write(uint value, uint mask)
+		{
+			void* h;
+			int number;
+			int get;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			number = Module1.sub_gpio_write(h, (int)value, &get, (int)mask);
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool GPIOB_GetConfig(ref uint config)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (uint* get = &config)
+			{
+				number = Module1.sub_gpiob_config(h, 0, (int*)get, 0);
+			}
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool GPIOB_SetConfig(uint config, uint mask)
+		{
+			void* h;
+			int number;
+			int get;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			number = Module1.sub_gpiob_config(h, (int)config, &get, (int)mask);
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool GPIOB_Write(uint value, uint mask)
+		{
+			void* h;
+			int number;
+			int get;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			number = Module1.sub_gpiob_write(h, (int)value, &get, (int)mask);
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool SPI_Read(Array Buffer, int ss_pin, int ss_mode)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* buf = (byte[])Buffer)
+			{
+				number = Module1.sub_spi_transfer(h, null, buf, Buffer.Length, ss_pin << 4 | ss_mode);
+			}
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool SPI_Transfer(Array Buffer, int ss_pin, int ss_mode)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* buf = (byte[])Buffer)
+			{
+				number = Module1.sub_spi_transfer(h, buf, buf, Buffer.Length, ss_pin << 4 | ss_mode);
+			}
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool SPI_Transfer_EssEx(Array Buffer, string ss_mode, [MarshalAs(UnmanagedType.U1)] bool write, [MarshalAs(UnmanagedType.U1)] bool read)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* buf = (byte[])Buffer)
+			{
+				number = Module1.sub_spi_transfer_ess(h, write ? buf : null, read ? buf : null, Buffer.Length, ss_mode);
+			}
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool SDIO_Transfer(Array OutBuffer, Array InBuffer, int ss_pin, int ss_mode)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* obuf = (byte[])OutBuffer)
+			fixed (byte* ibuf = (byte[])InBuffer)
+			{
+				number = Module1.sub_sdio_transfer(h, obuf, ibuf, OutBuffer.Length, InBuffer.Length, ss_pin << 4 | ss_mode);
+			}
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool RS_Read(Array Buffer, ref int Transferred)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* buf = (byte[])Buffer)
+			{
+				number = Module1.sub_rs_xfer(h, null, 0, buf, Buffer.Length);
+			}
+			return SetCount(number, ref Transferred);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool RS_Transfer(Array OutBuffer, Array InBuffer, ref int Transferred)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* obuf = (byte[])OutBuffer)
+			fixed (byte* ibuf = (byte[])InBuffer)
+			{
+				number = Module1.sub_rs_xfer(h, obuf, OutBuffer.Length, ibuf, InBuffer.Length);
+			}
+			return SetCount(number, ref Transferred);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool FIFO_Read(Array Buffer, int Timeout_ms, ref int Transferred)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* buf = (byte[])Buffer)
+			{
+				number = Module1.sub_fifo_read(h, buf, Buffer.Length, Timeout_ms);
+			}
+			return SetCount(number, ref Transferred);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool ADC_Read(Array data, Array mux)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (int* buf = (int[])data)
+			fixed (int* channels = (int[])mux)
+			{
+				number = Module1.sub_adc_read(h, buf, channels, mux.Length);
+			}
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		private unsafe bool SetCount(int number, ref int count)
+		{
+			if (0 > number)
+			{
+				this.last_err = *Module1.__imp_sub_errno;
+				return false;
+			}
+			count = number;
+			this.last_err = 0;
+			return true;
+		}
 	}
 }

@@ -81,6 +81,7 @@ namespace Sub20Tests
 			AssertFails(dev.Reset(), dev, 18);
 			AssertFails(dev.PWM_SetConfig(10, 100), dev, 18);
 			AssertFails(dev.I2C_Scan(new byte[8], ref count), dev, 18);
+			AssertFails(dev.SPI_Transfer(new byte[1], 0, Sub20.SpiSS_LO), dev, 18);
 		}
 
 		[Fact]
@@ -201,6 +202,114 @@ namespace Sub20Tests
 				Assert.Equal(new byte[2], read);
 				AssertFails(dev.I2C_BB_Read(4, 0x50, 0, 1, read), dev, 14);
 				AssertFails(dev.I2C_BB_Read(3, 0x51, 0, 1, read), dev, 11);
+			}
+		}
+
+		[Fact]
+		public void GpioConfigurationReadsBack()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Assert.True(dev.GPIO_SetConfig(0xFF, 0x0F));
+				Assert.True(dev.GPIO_Write_i(0x05, 0x0F));
+				Assert.True(dev.GPIOB_SetConfig(0x0F, 0x03));
+				Assert.True(dev.GPIOB_SetConfig_i(0, 0x01));
+				Assert.True(dev.GPIOB_Write(0x02, 0x02));
+				int config = 0;
+				Assert.True(dev.GPIOB_GetConfig_i(ref config));
+				Assert.Equal(0x02, config);
+			}
+		}
+
+		[Fact]
+		public void SpiShiftsThroughTheSlaveOnlyWhileEnabled()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				AssertFails(dev.SPI_Transfer(new byte[] { 1 }, 0, Sub20.SpiSS_LO), dev, 15);
+				Assert.True(dev.SPI_SetConfig(Sub20.SpiEnable | Sub20.SpiClk_1MHz));
+				byte[] buffer = { 1, 2, 3 };
+				Assert.True(dev.SPI_Transfer(buffer, 0, Sub20.SpiSS_LO));
+				Assert.Equal(new byte[3], buffer);
+				buffer = new byte[] { 4, 5, 6 };
+				Assert.True(dev.SPI_Transfer(buffer, 1, Sub20.SpiSS_HL));
+				Assert.Equal(new byte[] { 1, 2, 3 }, buffer);
+				Array read = new byte[3];
+				Assert.True(dev.SPI_Read_r(ref read, 0, Sub20.SpiSS_LO));
+				Assert.Equal(new byte[] { 4, 5, 6 }, read);
+				AssertFails(dev.SPI_Transfer(buffer, 8, Sub20.SpiSS_LO), dev, 14);
+				Assert.True(dev.SPI_SetConfig(dev.SPI_LowSpeedClk(10000)));
+				AssertFails(dev.SPI_Read(buffer, 0, Sub20.SpiSS_LO), dev, 15);
+			}
+		}
+
+		[Fact]
+		public void SpiEssAndSdioTalkToTheSameSlave()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Assert.True(dev.SPI_SetConfig(Sub20.SpiEnable));
+				Assert.True(dev.SPI_Write_Ess(new byte[] { 9, 8 }, "0L"));
+				byte[] read = new byte[2];
+				Assert.True(dev.SPI_Read_Ess(read, "0L"));
+				Assert.Equal(new byte[] { 9, 8 }, read);
+				Assert.True(dev.SPI_Transfer_Ess(new byte[] { 1, 2 }, "0L"));
+				Array sent = new byte[] { 3 };
+				Array received = new byte[2];
+				Assert.True(dev.SDIO_Transfer_r(ref sent, ref received, 0, Sub20.SpiSS_LO));
+				Assert.Equal(new byte[] { 1, 2 }, received);
+				AssertFails(dev.SPI_Transfer_Ess(read, ""), dev, 14);
+			}
+		}
+
+		[Fact]
+		public void UartLoopsBackWhatItSends()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Assert.True(dev.RS_SetConfig(Sub20.RsTxEnable | Sub20.RsRxEnable | Sub20.RsChar8, 9600));
+				AssertFails(dev.RS_SetConfig(Sub20.RsChar8, 0), dev, 14);
+				Assert.True(dev.RS_SetTiming(Sub20.RsRxAfterTx, 0, 1000, 100));
+				byte[] received = new byte[2];
+				int count = 0;
+				Assert.True(dev.RS_Transfer(new byte[] { 1, 2, 3, 4 }, received, ref count));
+				Assert.Equal(2, count);
+				Assert.Equal(new byte[] { 1, 2 }, received);
+				received = new byte[4];
+				Assert.True(dev.RS_Read(received, ref count));
+				Assert.Equal(2, count);
+				Assert.Equal(new byte[] { 3, 4, 0, 0 }, received);
+			}
+		}
+
+		[Fact]
+		public void FifoReadsWhatTheUartReceived()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				int count = -1;
+				Assert.True(dev.FIFO_Read(new byte[4], 10, ref count));
+				Assert.Equal(0, count);
+				Assert.True(dev.FIFO_SetConfig(Sub20.FifoSelectUart));
+				Assert.True(dev.RS_Transfer(new byte[] { 5, 6 }, new byte[0], ref count));
+				Array read = new byte[4];
+				Assert.True(dev.FIFO_Read_r(ref read, 100, ref count));
+				Assert.Equal(2, count);
+				Assert.Equal(new byte[] { 5, 6, 0, 0 }, read);
+				AssertFails(dev.FIFO_Read(read, -1, ref count), dev, 14);
+			}
+		}
+
+		[Fact]
+		public void AdcReadsEachMuxIntoItsIndex()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Assert.True(dev.ADC_SetConfig(Sub20.AdcEnable | Sub20.AdcRefVcc));
+				int[] data = new int[3];
+				Assert.True(dev.ADC_Read(data, new int[] { Sub20.AdcGnd, Sub20.AdcS1, Sub20.AdcD10_10X }));
+				Assert.Equal(new int[] { 0, 200, 100 }, data);
+				AssertFails(dev.ADC_Read(data, new int[] { 8 }), dev, 14);
 			}
 		}
 	}

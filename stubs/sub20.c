@@ -17,6 +17,10 @@
  *   sub_fifo_read reads from that same buffer.
  * - ADC inputs: GND 0, the 1.1 V reference 450, single-ended channels 0-7 below; a differential channel Dxy reads
  *   channel x less channel y.
+ * - RFFE: registers per slave 0-15; Register0Write one byte to register 0, RegisterWrite/Read one byte of
+ *   registers 0-31, Extended 1-16 bytes of 0-255, ExtendedLong 1-8 bytes of 0-65535; parity 0.
+ * - USB: the device echoes the bytes it receives. EEPROM: 512 bytes, address a holds a & 0xFF.
+ * - Sequence: hex byte tokens separated by spaces, echoed back; any other token is Error.Param.
  */
 enum { E_OK, E_NODEV, E_OPEN, E_SETCONF, E_CLAIM, E_SETA, E_SUBMIT, E_BULKOUT, E_BULKIN, E_BULKINSZ,
 	E_OUTOVF, E_I2C, E_TAGCODE, E_TAGSIZE, E_PARAM, E_SPIDIS, E_NOTSUPPORTED, E_TIMEOUT, E_INIT };
@@ -30,6 +34,8 @@ enum { E_OK, E_NODEV, E_OPEN, E_SETCONF, E_CLAIM, E_SETA, E_SUBMIT, E_BULKOUT, E
 #define BB_CHANNELS 4
 #define SPI_MAX 4096
 #define RS_MAX 4096
+#define RFFE_SLAVES 16
+#define EEP_SIZE 512
 
 static const int adc_inputs[8] = { 100, 200, 300, 400, 500, 600, 700, 800 };
 
@@ -47,6 +53,7 @@ struct device {
 	unsigned int gpio_dir, gpio_out, gpiob_dir, gpiob_out;
 	unsigned char spi_last[SPI_MAX], rs_rx[RS_MAX];
 	int spi_last_sz, rs_rx_len;
+	unsigned char rffe[RFFE_SLAVES][65536];
 };
 
 static struct device devices[DEVICES];
@@ -675,3 +682,108 @@ int sub_adc_read(void *h, int *data, int *mux, int reads)
 	return E_OK;
 }
 
+/* Frames of four ints: op, PHY or port address, register or device address, data; read frames get the value in data. */
+int sub_mdio_xfer_ex(void *h, int channel, int count, int *frames)
+{
+	struct device *d = dev_of(h);
+	int i, rc, *f;
+	TRACE("sub_mdio_xfer_ex(%p, %d, %d, %p)", h, channel, count, (void *)frames);
+	if (d == NULL)
+		return E_PARAM;
+	if (channel < 0 || channel >= MDIO_CHANNELS)
+		return E_PARAM;
+	for (i = 0; i < count; i++) {
+		f = frames + 4 * i;
+		if (f[0] == 0x81 || f[0] == 0x82)
+			rc = mdio22(d, channel, f[0], f[1], f[2], f[3], &f[3]);
+		else
+			rc = mdio45(d, channel, f[0], f[1], f[2], f[3], &f[3]);
+		if (rc != E_OK)
+			return rc;
+	}
+	return E_OK;
+}
+
+int sub_rffe_xfer(void *h, int sa, int cmd, int reg, char *buf, int sz, int *parity)
+{
+	struct device *d = dev_of(h);
+	int max_sz, max_reg, write;
+	TRACE("sub_rffe_xfer(%p, %d, %d, %d, %p, %d, %p)", h, sa, cmd, reg, (void *)buf, sz, (void *)parity);
+	if (d == NULL)
+		return E_PARAM;
+	switch (cmd) {
+	case 0x80: max_sz = 1; max_reg = 0; write = 1; break;
+	case 0x40: max_sz = 1; max_reg = 31; write = 1; break;
+	case 0x60: max_sz = 1; max_reg = 31; write = 0; break;
+	case 0x00: max_sz = 16; max_reg = 255; write = 1; break;
+	case 0x20: max_sz = 16; max_reg = 255; write = 0; break;
+	case 0x30: max_sz = 8; max_reg = 65535; write = 1; break;
+	case 0x38: max_sz = 8; max_reg = 65535; write = 0; break;
+	default: return E_PARAM;
+	}
+	if (sa < 0 || sa >= RFFE_SLAVES || sz < 1 || sz > max_sz || reg < 0 || reg > max_reg || reg + sz > 65536)
+		return E_PARAM;
+	if (write)
+		memcpy(&d->rffe[sa][reg], buf, sz);
+	else
+		memcpy(buf, &d->rffe[sa][reg], sz);
+	if (parity)
+		*parity = 0;
+	return E_OK;
+}
+
+int sub_usb_transfer(void *h, char *out, int out_sz, char *in, int in_sz, int to_ms)
+{
+	struct device *d = dev_of(h);
+	int n = out_sz < in_sz ? out_sz : in_sz;
+	TRACE("sub_usb_transfer(%p, %p, %d, %p, %d, %d)", h, (void *)out, out_sz, (void *)in, in_sz, to_ms);
+	if (d == NULL || out_sz < 0 || in_sz < 0 || to_ms < 0) {
+		sub_errno = E_PARAM;
+		return -1;
+	}
+	memcpy(in, out, n);
+	return n;
+}
+
+int sub_eep_read(void *h, int addr, char *buf, int sz)
+{
+	struct device *d = dev_of(h);
+	int i;
+	TRACE("sub_eep_read(%p, %d, %p, %d)", h, addr, (void *)buf, sz);
+	if (d == NULL)
+		return E_PARAM;
+	if (addr < 0 || sz < 0 || addr + sz > EEP_SIZE)
+		return E_PARAM;
+	for (i = 0; i < sz; i++)
+		buf[i] = (addr + i) & 0xFF;
+	return E_OK;
+}
+
+int sub_sequence(void *h, char *seq, char *buf, int sz)
+{
+	struct device *d = dev_of(h);
+	char *token, *end, *copy;
+	long value;
+	int n = 0, rc = E_OK;
+	TRACE("sub_sequence(%p, \"%s\", %p, %d)", h, seq ? seq : "", (void *)buf, sz);
+	if (d == NULL || seq == NULL) {
+		sub_errno = E_PARAM;
+		return -1;
+	}
+	copy = strdup(seq);
+	for (token = strtok(copy, " \t"); token && rc == E_OK; token = strtok(NULL, " \t")) {
+		value = strtol(token, &end, 16);
+		if (*end != 0 || strlen(token) > 2 || value < 0)
+			rc = E_PARAM;
+		else if (n >= sz)
+			rc = E_OUTOVF;
+		else
+			buf[n++] = (char)value;
+	}
+	free(copy);
+	if (rc != E_OK) {
+		sub_errno = rc;
+		return -1;
+	}
+	return n;
+}

@@ -167,5 +167,20 @@ namespace Talvodex
 
 		[DllImport("sub20")]
 		public static extern int sub_adc_read(void* h, int* data, int* mux, int reads);
+
+		[DllImport("sub20")]
+		public static extern int sub_mdio_xfer_ex(void* h, int channel, int count, int* frames);
+
+		[DllImport("sub20")]
+		public static extern int sub_rffe_xfer(void* h, int sa, int cmd, int reg, byte* buf, int sz, int* parity);
+
+		[DllImport("sub20")]
+		public static extern int sub_usb_transfer(void* h, byte* @out, int out_sz, byte* @in, int in_sz, int to_ms);
+
+		[DllImport("sub20")]
+		public static extern int sub_eep_read(void* h, int addr, byte* buf, int sz);
+
+		[DllImport("sub20")]
+		public static extern int sub_sequence(void* h, string seq, byte* buf, int sz);
 	}
 }

@@ -368,6 +368,101 @@ namespace Talvodex
 			return 0 == number;
 		}
 
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool MdioTransferEx(int Channel, Array Frames)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (int* frames = (int[])Frames)
+			{
+				number = Module1.sub_mdio_xfer_ex(h, Channel, Frames.Length / 4, frames);
+			}
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool RFFE_Transfer(int SlaveAddress, int Command, int RegisterAddress, Array Buffer, ref int ParityStatus)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* buf = (byte[])Buffer)
+			fixed (int* parity = &ParityStatus)
+			{
+				number = Module1.sub_rffe_xfer(h, SlaveAddress, Command, RegisterAddress, buf, Buffer.Length, parity);
+			}
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool USB_Transaction(Array OutData, Array InData, int Timeout, ref int Received)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* obuf = (byte[])OutData)
+			fixed (byte* ibuf = (byte[])InData)
+			{
+				number = Module1.sub_usb_transfer(h, obuf, OutData.Length, ibuf, InData.Length, Timeout);
+			}
+			return SetCount(number, ref Received);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool EEP_Read(int Address, Array Buffer)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* buf = (byte[])Buffer)
+			{
+				number = Module1.sub_eep_read(h, Address, buf, Buffer.Length);
+			}
+			this.last_err = number;
+			return 0 == number;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool Sequence(string SeqStr, Array Buffer, ref int BytesInBuffer)
+		{
+			void* h;
+			int number;
+			h = handle;
+			if (null == h)
+			{
+				this.last_err = 18;
+				return false;
+			}
+			fixed (byte* buf = (byte[])Buffer)
+			{
+				number = Module1.sub_sequence(h, SeqStr, buf, Buffer.Length);
+			}
+			return SetCount(number, ref BytesInBuffer);
+		}
+
 		private unsafe bool SetCount(int number, ref int count)
 		{
 			if (0 > number)

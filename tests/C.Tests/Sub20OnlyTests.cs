@@ -34,10 +34,25 @@ namespace Sub20Tests
 		}
 
 		[Fact]
-		public void ConstantsMatchTheEnums()
+		public void RffeWritesAndReadsRegisters()
 		{
-			Assert.Equal((int)Spi.ClockRate250kHz, Sub20.SpiClk_250kHz);
-			Assert.Equal((int)I2cSpeedMode.Fast, Sub20.BB_I2CFast);
+			using (Sub20 dev = new Sub20())
+			{
+				Assert.True(dev.Open(0));
+				int parity = -1;
+				Assert.True(dev.RFFE_ExtendedRegisterWrite(3, 0x10, new byte[] { 1, 2, 3 }));
+				Array read = new byte[3];
+				Assert.True(dev.RFFE_ExtendedRegisterRead_r(3, 0x10, ref read, ref parity));
+				Assert.Equal(new byte[] { 1, 2, 3 }, read);
+				Assert.Equal(0, parity);
+				Assert.True(dev.RFFE_ExtendedRegisterWriteLong(3, 0x1234, new byte[] { 4 }));
+				read = new byte[1];
+				Assert.True(dev.RFFE_ExtendedRegisterReadLong(3, 0x1234, read, ref parity));
+				Assert.Equal(new byte[] { 4 }, read);
+				Assert.False(dev.RFFE_ExtendedRegisterWrite(3, 0, new byte[17]));
+				Assert.Equal((int)Error.Param, dev.GetLastError());
+				Assert.False(dev.RFFE_Transfer(3, (int)RFFE.RegisterRead, 32, read, ref parity));
+			}
 		}
 	}
 }

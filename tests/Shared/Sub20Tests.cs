@@ -312,5 +312,70 @@ namespace Sub20Tests
 				AssertFails(dev.ADC_Read(data, new int[] { 8 }), dev, 14);
 			}
 		}
+
+		[Fact]
+		public void MdioFramesReachTheRegisters()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Assert.True(dev.Mdio22_Write(2, 4, 0x1234));
+				Assert.True(dev.Mdio45_Address(1, 3, 0x10));
+				Assert.True(dev.Mdio45_Write(1, 3, 0xBEEF));
+				Array frames = new int[] {
+					Sub20.Mdio22Read, 2, 4, 0,
+					Sub20.Mdio45Addr, 1, 3, 0x11,
+					Sub20.Mdio45Write, 1, 3, 0xCAFE,
+					Sub20.Mdio45Addr, 1, 3, 0x10,
+					Sub20.Mdio45Pria, 1, 3, 0,
+					Sub20.Mdio45Read, 1, 3, 0 };
+				Assert.True(dev.MdioTransferEx_r(0, ref frames));
+				int[] values = (int[])frames;
+				Assert.Equal(0x1234, values[3]);
+				Assert.Equal(0xBEEF, values[19]);
+				Assert.Equal(0xCAFE, values[23]);
+				Assert.True(dev.MdioTransferEx(1, new int[] { Sub20.Mdio22Read, 2, 4, 0 }));
+				AssertFails(dev.MdioTransferEx(0, new int[] { 7, 0, 0, 0 }), dev, 14);
+			}
+		}
+
+		[Fact]
+		public void UsbTransactionEchoes()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Array received = new byte[8];
+				int count = 0;
+				Assert.True(dev.USB_Transaction_r(new byte[] { 1, 2, 3 }, ref received, 100, ref count));
+				Assert.Equal(3, count);
+				Assert.Equal(new byte[] { 1, 2, 3 }, new byte[] { ((byte[])received)[0], ((byte[])received)[1], ((byte[])received)[2] });
+			}
+		}
+
+		[Fact]
+		public void EepromReadsUpToItsEnd()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Array read = new byte[2];
+				Assert.True(dev.EEP_Read_r(0x1FE, ref read));
+				Assert.Equal(new byte[] { 0xFE, 0xFF }, read);
+				AssertFails(dev.EEP_Read(0x1FF, read), dev, 14);
+			}
+		}
+
+		[Fact]
+		public void SequenceAnswersItsBytes()
+		{
+			using (Sub20 dev = OpenFirst())
+			{
+				Array answer = new byte[4];
+				int count = 0;
+				Assert.True(dev.Sequence_r("01 a2 FF", ref answer, ref count));
+				Assert.Equal(3, count);
+				Assert.Equal(new byte[] { 1, 0xA2, 0xFF, 0 }, answer);
+				AssertFails(dev.Sequence("01 zz", answer, ref count), dev, 14);
+				AssertFails(dev.Sequence("01 02 03 04 05", answer, ref count), dev, 10);
+			}
+		}
 	}
 }

@@ -285,6 +285,7 @@ namespace Talvodex
 				num3 = num3 + 1;
 				device = Module1.sub_find_devices(device);
 			}
+			this.last_err = 1;
 			return false;
 		}
 

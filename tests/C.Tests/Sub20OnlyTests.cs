@@ -18,6 +18,7 @@ namespace Sub20Tests
 				Assert.NotEqual(0UL, handle);
 				Assert.True(dev.Close());
 				Assert.False(dev.OpenByIndex(2));
+				Assert.Equal((int)Error.NoDev, dev.GetLastError());
 			}
 		}
 

@@ -133,6 +133,14 @@ namespace Sub20Tests
 			SystemInt32Array ints = new SystemInt32Array();
 			ints.CreateInstance(new byte[] { 3, 200 });
 			Assert.Equal(new int[] { 3, 200 }, (int[])ints.GetSystemArray());
+			// VBA's Dim a(1 To 2) arrives with lower bound 1.
+			Array fromVba = Array.CreateInstance(typeof(int), new int[] { 2 }, new int[] { 1 });
+			fromVba.SetValue(4, 1);
+			fromVba.SetValue(5, 2);
+			bytes.CreateInstance(fromVba);
+			Assert.Equal(new byte[] { 4, 5 }, (byte[])bytes.GetSystemArray());
+			ints.CreateInstance(fromVba);
+			Assert.Equal(new int[] { 4, 5 }, (int[])ints.GetSystemArray());
 			ints.CreateInstance(2);
 			Assert.True(ints.SetValue(-5, 1));
 			Assert.Equal(-5, ints.GetValue(1));

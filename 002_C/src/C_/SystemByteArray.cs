@@ -40,7 +40,7 @@ namespace Talvodex
 			array = a;
             for (int i = 0; i < a.GetLength(0); i++)
             {
-				Byte _b = (Byte)Convert.ToInt32(_arrayobject.GetValue(i));
+				Byte _b = (Byte)Convert.ToInt32(_arrayobject.GetValue(i + _arrayobject.GetLowerBound(0)));
                 array.SetValue(Convert.ToByte(_b), i);
             }
         }

@@ -27,7 +27,7 @@ namespace Talvodex
 
             for (i = 0; i < array.GetLength(0); )
             {
-                array.SetValue(System.Convert.ChangeType(VArray.GetValue(i), typeof(Int32)), i);
+                array.SetValue(System.Convert.ChangeType(VArray.GetValue(i + VArray.GetLowerBound(0)), typeof(Int32)), i);
                 i += 1;
             };
         }

@@ -6,7 +6,7 @@
 /*
  * The simulated device, written down:
  * - Two devices are attached; sub_open(NULL) opens the first.
- * - Error codes are those of the Error enum (HID-API_x64/sub20_dnc.cs).
+ * - Error codes are those of the Error enum (002_C/src/Enums.cs).
  * - MDIO: registers per channel, clause 22 (PHY, register) and clause 45 (port, device, address register).
  * - I2C: the hardware bus and each bit-bang channel 0-3 hold one EEPROM-like slave at 0x50 with 256 bytes. The memory
  *   address (or, with none, the first byte written) sets its pointer; writes store from there, reads continue from

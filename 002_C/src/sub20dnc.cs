@@ -221,13 +221,13 @@ namespace Talvodex
 		private unsafe void ReleaseHandle()
 		{
 			void* h;
-			int num;
+			int number;
 			h = handle;
 			if (h != null)
 			{
-				num = Module1.sub_close(h);
-				this.last_err = num;
-				if (0 == num)
+				number = Module1.sub_close(h);
+				this.last_err = number;
+				if (0 == number)
 				{
 					this.handle = null;
 				}
@@ -267,11 +267,11 @@ namespace Talvodex
 		{
 			void* device;
 			void* h;
-			int num3 = 0;
+			int i = 0;
 			device = Module1.sub_find_devices(null);
 			while (null != device)
 			{
-				if (num3 == index)
+				if (i == index)
 				{
 					h = Module1.sub_open(device);
 					this.handle = h;
@@ -282,7 +282,7 @@ namespace Talvodex
 					}
 					return true;
 				}
-				num3 = num3 + 1;
+				i = i + 1;
 				device = Module1.sub_find_devices(device);
 			}
 			this.last_err = 1;
@@ -451,9 +451,9 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool GPIOB_GetConfig_i(ref int config)
 		{
-			uint num = default(uint);
-			bool result = GPIOB_GetConfig(ref num);
-			config = (int)num;
+			uint value = 0;
+			bool result = GPIOB_GetConfig(ref value);
+			config = (int)value;
 			return result;
 		}
 
@@ -729,8 +729,8 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool RFFE_ExtendedRegisterWrite(int SlaveAddress, int RegisterAddress, Array Data)
 		{
-			int num = default(int);
-			return RFFE_Transfer(SlaveAddress, 0, RegisterAddress, Data, ref num);
+			int parity = 0;
+			return RFFE_Transfer(SlaveAddress, 0, RegisterAddress, Data, ref parity);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -749,8 +749,8 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool RFFE_ExtendedRegisterWriteLong(int SlaveAddress, int RegisterAddress, Array Data)
 		{
-			int num = default(int);
-			return RFFE_Transfer(SlaveAddress, 48, RegisterAddress, Data, ref num);
+			int parity = 0;
+			return RFFE_Transfer(SlaveAddress, 48, RegisterAddress, Data, ref parity);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]

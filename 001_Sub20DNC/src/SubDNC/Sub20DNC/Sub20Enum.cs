@@ -15,7 +15,7 @@ namespace Talvodex
 		{
 		}
 
-		private void hd()
+		private void OnFinalize()
 		{
 		}
 
@@ -35,7 +35,7 @@ namespace Talvodex
 			return Module1.sub_find_devices(Ref);
 		}
 
-		protected virtual void Dispose ([MarshalAs(UnmanagedType.U1)] bool t)
+		protected virtual void Dispose ([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 		}
 
@@ -158,7 +158,7 @@ namespace Talvodex
 			MdioCfpMsa = 128;
 		}
 
-		private unsafe void he()
+		private unsafe void ReleaseHandle()
 		{
 			void* VHandle;
 			Int32 VRet;
@@ -944,12 +944,12 @@ namespace Talvodex
 
 
 
-		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool t)
+		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			Int32 VRet;
 			void* VHandle;
 
-			if (t)
+			if (disposing)
 			{
 				VHandle = handle;
 				if (VHandle != null)

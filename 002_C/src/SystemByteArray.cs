@@ -36,12 +36,10 @@ namespace Talvodex
         {
             Array _arrayobject;
             _arrayobject = (System.Array)ArrayObject;
-            Array a = Array.CreateInstance(typeof(Byte), _arrayobject.GetLength(0));
-			array = a;
-            for (int i = 0; i < a.GetLength(0); i++)
+            array = Array.CreateInstance(typeof(Byte), _arrayobject.GetLength(0));
+            for (int i = 0; i < array.GetLength(0); i++)
             {
-				Byte _b = (Byte)Convert.ToInt32(_arrayobject.GetValue(i + _arrayobject.GetLowerBound(0)));
-                array.SetValue(Convert.ToByte(_b), i);
+                array.SetValue((Byte)Convert.ToInt32(_arrayobject.GetValue(i + _arrayobject.GetLowerBound(0))), i);
             }
         }
         ///<summary>
@@ -51,8 +49,7 @@ namespace Talvodex
         ///<COMVisible>True/curr>
         public byte GetValue(int index)
         {
-            byte a = Convert.ToByte(array.GetValue(index));
-            return a;
+            return Convert.ToByte(array.GetValue(index));
         }
 
         ///<summary>

@@ -36,9 +36,8 @@ namespace Talvodex
         {
             Array _arrayobject;
             _arrayobject = (System.Array)ArrayObject;
-            Array a = Array.CreateInstance(typeof(int), _arrayobject.GetLength(0));
-			array = a;
-            for (int i = 0; i < a.GetLength(0); i++)
+            array = Array.CreateInstance(typeof(int), _arrayobject.GetLength(0));
+            for (int i = 0; i < array.GetLength(0); i++)
             {
                  array.SetValue(Convert.ToInt32(_arrayobject.GetValue(i + _arrayobject.GetLowerBound(0))), i);
             }
@@ -50,8 +49,7 @@ namespace Talvodex
         ///<COMVisible>True/curr>
         public int GetValue(int index)
         {
-            int a = Convert.ToInt32(array.GetValue(index));
-            return a;
+            return Convert.ToInt32(array.GetValue(index));
         }
 
         ///<summary>

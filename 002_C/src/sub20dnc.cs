@@ -302,23 +302,16 @@ namespace Talvodex
 			}
 			number = Module1.sub_close(h);
 			this.last_err = number;
-			bool flag;
 			if (0 == number)
 			{
 				this.handle = null;
-				flag = true;
 			}
-			else
-			{
-				flag = false;
-			}
-			return flag;
+			return 0 == number;
 		}
 
 		public unsafe string GetStrError(int errnum)
 		{
-			void* message = Module1.sub_strerror(errnum);
-			return new string((sbyte*)message);
+			return new string(Module1.sub_strerror(errnum));
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -506,8 +499,7 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool SPI_Transfer_Ess_r(ref Array Buffer, string ss_mode)
 		{
-			Array array = Buffer;
-			return SPI_Transfer_EssEx(array, ss_mode, true, true);
+			return SPI_Transfer_EssEx(Buffer, ss_mode, true, true);
 		}
 
 		public int SPI_LowSpeedClk(int ClkFreq)
@@ -530,8 +522,7 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool SPI_Read_Ess_r(ref Array Buffer, string ss_mode)
 		{
-			Array array = Buffer;
-			return SPI_Transfer_EssEx(array, ss_mode, false, true);
+			return SPI_Transfer_EssEx(Buffer, ss_mode, false, true);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -742,8 +733,7 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool RFFE_ExtendedRegisterRead_r(int SlaveAddress, int RegisterAddress, ref Array Data, ref int ParityStatus)
 		{
-			Array array = Data;
-			return RFFE_Transfer(SlaveAddress, 32, RegisterAddress, array, ref ParityStatus);
+			return RFFE_Transfer(SlaveAddress, 32, RegisterAddress, Data, ref ParityStatus);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -762,8 +752,7 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool RFFE_ExtendedRegisterReadLong_r(int SlaveAddress, int RegisterAddress, ref Array Data, ref int ParityStatus)
 		{
-			Array array = Data;
-			return RFFE_Transfer(SlaveAddress, 56, RegisterAddress, array, ref ParityStatus);
+			return RFFE_Transfer(SlaveAddress, 56, RegisterAddress, Data, ref ParityStatus);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]

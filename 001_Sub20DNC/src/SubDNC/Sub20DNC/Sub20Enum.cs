@@ -59,7 +59,7 @@ namespace Talvodex
 
 		unsafe public Sub20()
 		{
-			this.handle = ((void*) (0));
+			this.handle = null;
 			this.last_err = 0;
 		}
 
@@ -167,11 +167,11 @@ namespace Talvodex
 
 			if (VHandle != null)
 			{
-				VRet = (Int32)((Int32)Module1.sub_close(VHandle));
+				VRet = Module1.sub_close(VHandle);
 				last_err = VRet;
 				if (0 == VRet)
 				{
-					handle = ((void*)(0));
+					handle = null;
 				}
 			}
 		}
@@ -180,15 +180,13 @@ namespace Talvodex
 		unsafe public Boolean Open(UInt64 @ref)
 		{
 			void* VResult;
-			UInt64 VRef;
 
-			VRef = @ref;
-			VResult = (void*)((void*)Module1.sub_open(VRef));
+			VResult = (void*)Module1.sub_open(@ref);
 			handle = VResult;
 			
 			if (VResult == null)
 			{
-				last_err = (Int32)(*Module1.__imp_sub_errno);
+				last_err = *Module1.__imp_sub_errno;
 				return false;
 			}
 			else
@@ -199,15 +197,13 @@ namespace Talvodex
 		unsafe public Boolean OpenEx(Int64 @ref)
 		{
 			void* VResult;
-			Int64 VRef;
 
-			VRef = @ref;
-			VResult = (void*)((void*)Module1.sub_open(VRef));
+			VResult = (void*)Module1.sub_open(@ref);
 			handle = VResult;
 			
 			if (VResult == null)
 			{
-				last_err = (Int32)(*Module1.__imp_sub_errno);
+				last_err = *Module1.__imp_sub_errno;
 				return false;
 			}
 			else
@@ -232,7 +228,7 @@ namespace Talvodex
 
 			if (0 == VRet)
 			{
-				handle = ((void*)(0));
+				handle = null;
 				return true;
 			}
 			else
@@ -241,14 +237,14 @@ namespace Talvodex
 
 		unsafe public string GetStrError(Int32 errnum)
 		{
-			return (string)new string(Module1.sub_strerror(errnum));
+			return new string(Module1.sub_strerror(errnum));
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public Boolean I2C_SetConfig(Int32 SlaveAddress, Int32 flags)
 		{
 			void* VHandle;
-			Int32 VRet, VSlaveAddress, VFlags;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -257,10 +253,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VSlaveAddress = SlaveAddress;
-			VFlags = flags;
-
-			VRet = Module1.sub_i2c_config(VHandle, VSlaveAddress, VFlags);
+			VRet = Module1.sub_i2c_config(VHandle, SlaveAddress, flags);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -334,18 +327,14 @@ namespace Talvodex
 
 		unsafe public Int32 I2C_GetStatus()
 		{
-			Int32 VStatus;
-
-			VStatus = *Module1.__imp_sub_i2c_status;
-      
-			return VStatus;
+			return *Module1.__imp_sub_i2c_status;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public Boolean I2C_BB_SetConfig(Int32 Mode, Int32 Stretch_ms)
 		{
 			void* VHandle;
-			Int32 VRet, VMode, VStretch;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -354,10 +343,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VMode = Mode;
-			VStretch = Stretch_ms;
-
-			VRet = Module1.sub_bb_i2c_config(VHandle, VMode, VStretch);
+			VRet = Module1.sub_bb_i2c_config(VHandle, Mode, Stretch_ms);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -417,7 +403,7 @@ namespace Talvodex
 		unsafe public Boolean SPI_SetConfig(Int32 config)
 		{
 			void* VHandle;
-			Int32 VRet, VConfig;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -426,9 +412,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VConfig = config;
-
-			VRet = Module1.sub_spi_config(VHandle, VConfig, null);
+			VRet = Module1.sub_spi_config(VHandle, config, null);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -458,8 +442,7 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool SPI_Transfer_Ess_r(ref System.Array Buffer, string ss_mode)
 		{
-			System.Array VBuffer = Buffer;
-			return SPI_Transfer_EssEx(VBuffer, ss_mode, true, true);
+			return SPI_Transfer_EssEx(Buffer, ss_mode, true, true);
 		}
 
 		public Int32 SPI_LowSpeedClk(Int32 ClkFreq)
@@ -482,8 +465,7 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		public Boolean SPI_Read_Ess_r(ref System.Array Buffer, String ss_mode)
 		{
-			System.Array VBuffer = Buffer;
-			return SPI_Transfer_EssEx(VBuffer, ss_mode, false, true);
+			return SPI_Transfer_EssEx(Buffer, ss_mode, false, true);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -496,7 +478,7 @@ namespace Talvodex
 		unsafe public Boolean RS_SetConfig(Int32 config, Int32 baudrate)
 		{
 			void* VHandle;
-			Int32 VRet, VConfig, VBaudrate;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -505,10 +487,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VConfig = config;
-			VBaudrate = baudrate;
-
-			VRet = Module1.sub_rs_set_config(VHandle, VConfig, VBaudrate);
+			VRet = Module1.sub_rs_set_config(VHandle, config, baudrate);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -521,7 +500,7 @@ namespace Talvodex
 		unsafe public Boolean RS_SetTiming(Int32 flags, Int32 tx_space_us, Int32 rx_msg_us, Int32 rx_byte_us)
 		{
 			void* VHandle;
-			Int32 VRet, VFlags, VTxus, VRxmsg, VRxus;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -530,12 +509,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VFlags = flags;
-			VTxus = tx_space_us;
-			VRxmsg = rx_msg_us;
-			VRxus = rx_byte_us;
-
-			VRet = Module1.sub_rs_timing(VHandle, VFlags, VTxus, VRxmsg, VRxus);
+			VRet = Module1.sub_rs_timing(VHandle, flags, tx_space_us, rx_msg_us, rx_byte_us);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -561,7 +535,6 @@ namespace Talvodex
 		{
 			void* VHandle;
 			Int32 VRet;
-			Int32 VConfig;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -570,9 +543,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VConfig = config;
-
-			VRet = Module1.sub_fifo_config(VHandle, VConfig);
+			VRet = Module1.sub_fifo_config(VHandle, config);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -591,8 +562,7 @@ namespace Talvodex
 		unsafe public Boolean FPWM_Config(Single Freq, Int32 flags)
 		{
 			void* VHandle;
-			Int32 VRet, VFlags;
-			Single VFreq;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -601,10 +571,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VFreq = Freq;
-			VFlags = flags;
-
-			VRet = Module1.sub_fpwm_config(VHandle, VFreq, VFlags);
+			VRet = Module1.sub_fpwm_config(VHandle, Freq, flags);
 			last_err = VRet;
 			if (0 == VRet)
 				return true;
@@ -622,8 +589,7 @@ namespace Talvodex
 		unsafe public Boolean FPWM_SetDutyCycle(Int32 OutputIndex, Single DutyCycle)
 		{
 			void* VHandle;
-			Int32 VRet, VOutputIndex;
-			Single VDutyCycle;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -632,10 +598,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VOutputIndex = OutputIndex;
-			VDutyCycle = DutyCycle;
-
-			VRet = Module1.sub_fpwm_set(VHandle, VOutputIndex, VDutyCycle);
+			VRet = Module1.sub_fpwm_set(VHandle, OutputIndex, DutyCycle);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -649,7 +612,6 @@ namespace Talvodex
 		{
 			void* VHandle;
 			Int32 VRet;
-            Int32 VFlags;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -658,9 +620,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VFlags = flags;
-			
-			VRet = Module1.sub_adc_config(VHandle, VFlags);
+			VRet = Module1.sub_adc_config(VHandle, flags);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -685,7 +645,7 @@ namespace Talvodex
 		unsafe public Boolean Mdio22_Write(Int32 PhyAddr, Int32 RegAddr, Int32 Data)
 		{
 			void* VHandle;
-			Int32 VRet, VPhyAddr, VRegAddr, VData;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -694,11 +654,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VPhyAddr = PhyAddr;
-			VRegAddr = RegAddr;
-			VData = Data;
-			
-			VRet = Module1.sub_mdio22(VHandle, 129, VPhyAddr, VRegAddr, VData, null);
+			VRet = Module1.sub_mdio22(VHandle, 129, PhyAddr, RegAddr, Data, null);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -711,7 +667,7 @@ namespace Talvodex
 		unsafe public Boolean Mdio45_Address(Int32 PortAddr, Int32 DevAddr, Int32 Address)
 		{
 			void* VHandle;
-			Int32 VRet, VPortAddr, VDevAddr, VAddress;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -720,11 +676,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VPortAddr = PortAddr;
-			VDevAddr = DevAddr;
-			VAddress = Address;
-
-            VRet = Module1.sub_mdio45(VHandle, 0, VPortAddr, VDevAddr, VAddress, null);
+            VRet = Module1.sub_mdio45(VHandle, 0, PortAddr, DevAddr, Address, null);
 			last_err = VRet;
 			if (0 == VRet)
 				return true;
@@ -736,7 +688,7 @@ namespace Talvodex
 		unsafe public Boolean Mdio45_Write(Int32 PortAddr, Int32 DevAddr, Int32 Data)
 		{
 			void* VHandle;
-			Int32 VRet, VPortAddr, VDevAddr, VData;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -745,11 +697,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VPortAddr = PortAddr;
-			VDevAddr = DevAddr;
-			VData = Data;
-			
-			VRet = Module1.sub_mdio45(VHandle, 1, VPortAddr, VDevAddr, VData, null);
+			VRet = Module1.sub_mdio45(VHandle, 1, PortAddr, DevAddr, Data, null);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -762,7 +710,7 @@ namespace Talvodex
 		unsafe public Boolean PWM_SetConfig(Int32 Resolution_us, Int32 Limit)
 		{
 			void* VHandle;
-			Int32 VRet, VResolution, VLimit;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -771,10 +719,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VResolution = Resolution_us;
-			VLimit = Limit;
-
-			VRet = Module1.sub_pwm_config(VHandle, VResolution, VLimit);
+			VRet = Module1.sub_pwm_config(VHandle, Resolution_us, Limit);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -787,7 +732,7 @@ namespace Talvodex
 		unsafe public Boolean PWM_SetDutyCycle(Int32 OutputIndex, Int32 DutyCycle)
 		{
 			void* VHandle;
-			Int32 VRet, VOutputIndex, VDutyCycle;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -796,10 +741,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VOutputIndex = OutputIndex;
-			VDutyCycle = DutyCycle;
-
-			VRet = Module1.sub_pwm_set(VHandle, VOutputIndex, VDutyCycle);
+			VRet = Module1.sub_pwm_set(VHandle, OutputIndex, DutyCycle);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -817,7 +759,7 @@ namespace Talvodex
 		unsafe public Boolean Edge_SetConfig(UInt32 Config)
 		{
 			void* VHandle;
-			Int32 VRet, VConfig;
+			Int32 VRet;
 
 			VHandle = handle;
 			if (VHandle == null)
@@ -826,9 +768,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VConfig = System.Convert.ToInt32(Config);
-			
-			VRet = Module1.sub_edge_config(VHandle, VConfig, null);
+			VRet = Module1.sub_edge_config(VHandle, System.Convert.ToInt32(Config), null);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -847,14 +787,9 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public Boolean CloseHandle (UInt64 Handle)
 		{
-			void* VHandle;
-			Int32 VRet;
-			
-			VHandle = (void*) Handle;
 			if (Handle != 0)
 			{
-				VRet = Module1.sub_close(VHandle);
-				last_err = VRet;
+				last_err = Module1.sub_close((void*) Handle);
 			}
 
 			if (0 == last_err)
@@ -879,14 +814,9 @@ namespace Talvodex
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public Boolean CloseHandle_i (Int64 Handle)
 		{
-			void* VHandle;
-			Int32 VRet;
-			
-			VHandle = (void*) Handle;
 			if (Handle != 0)
 			{
-				VRet = Module1.sub_close(VHandle);
-				last_err = VRet;
+				last_err = Module1.sub_close((void*) Handle);
 			}
 
 			if (0 == last_err)
@@ -958,7 +888,7 @@ namespace Talvodex
 					last_err = VRet;
 					if (0 == VRet)
 					{
-						handle = ((void*)(0));
+						handle = null;
 					}
 				}
 			}

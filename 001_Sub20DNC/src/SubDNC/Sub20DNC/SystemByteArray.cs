@@ -27,7 +27,7 @@ namespace Talvodex
 
             for(i=0; i < array.GetLength(0) ; )
             {
-                array.SetValue(System.Convert.ToByte((Byte)System.Convert.ToInt32(VArray.GetValue(i + VArray.GetLowerBound(0)))), i);
+                array.SetValue((Byte)System.Convert.ToInt32(VArray.GetValue(i + VArray.GetLowerBound(0))), i);
                 i += 1;
             };
         }

@@ -674,7 +674,7 @@ namespace Talvodex
 				this.last_err = 18;
 				return false;
 			}
-			number = Module1.sub_mdio22(h, 129, PhyAddr, RegAddr, Data, null);
+			number = Module1.sub_mdio22(h, Mdio22Write, PhyAddr, RegAddr, Data, null);
 			this.last_err = number;
 			return 0 == number;
 		}
@@ -690,7 +690,7 @@ namespace Talvodex
 				this.last_err = 18;
 				return false;
 			}
-			number = Module1.sub_mdio45(h, 0, PortAddr, DevAddr, Address, null);
+			number = Module1.sub_mdio45(h, Mdio45Addr, PortAddr, DevAddr, Address, null);
 			this.last_err = number;
 			return 0 == number;
 		}
@@ -706,7 +706,7 @@ namespace Talvodex
 				this.last_err = 18;
 				return false;
 			}
-			number = Module1.sub_mdio45(h, 1, PortAddr, DevAddr, Data, null);
+			number = Module1.sub_mdio45(h, Mdio45Write, PortAddr, DevAddr, Data, null);
 			this.last_err = number;
 			return 0 == number;
 		}
@@ -721,38 +721,38 @@ namespace Talvodex
 		public bool RFFE_ExtendedRegisterWrite(int SlaveAddress, int RegisterAddress, Array Data)
 		{
 			int parity = 0;
-			return RFFE_Transfer(SlaveAddress, 0, RegisterAddress, Data, ref parity);
+			return RFFE_Transfer(SlaveAddress, RFFEExtendedRegisterWrite, RegisterAddress, Data, ref parity);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool RFFE_ExtendedRegisterRead(int SlaveAddress, int RegisterAddress, Array Data, ref int ParityStatus)
 		{
-			return RFFE_Transfer(SlaveAddress, 32, RegisterAddress, Data, ref ParityStatus);
+			return RFFE_Transfer(SlaveAddress, RFFEExtendedRegisterRead, RegisterAddress, Data, ref ParityStatus);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool RFFE_ExtendedRegisterRead_r(int SlaveAddress, int RegisterAddress, ref Array Data, ref int ParityStatus)
 		{
-			return RFFE_Transfer(SlaveAddress, 32, RegisterAddress, Data, ref ParityStatus);
+			return RFFE_Transfer(SlaveAddress, RFFEExtendedRegisterRead, RegisterAddress, Data, ref ParityStatus);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool RFFE_ExtendedRegisterWriteLong(int SlaveAddress, int RegisterAddress, Array Data)
 		{
 			int parity = 0;
-			return RFFE_Transfer(SlaveAddress, 48, RegisterAddress, Data, ref parity);
+			return RFFE_Transfer(SlaveAddress, RFFEExtendedRegisterWriteLong, RegisterAddress, Data, ref parity);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool RFFE_ExtendedRegisterReadLong(int SlaveAddress, int RegisterAddress, Array Data, ref int ParityStatus)
 		{
-			return RFFE_Transfer(SlaveAddress, 56, RegisterAddress, Data, ref ParityStatus);
+			return RFFE_Transfer(SlaveAddress, RFFEExtendedRegisterReadLong, RegisterAddress, Data, ref ParityStatus);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool RFFE_ExtendedRegisterReadLong_r(int SlaveAddress, int RegisterAddress, ref Array Data, ref int ParityStatus)
 		{
-			return RFFE_Transfer(SlaveAddress, 56, RegisterAddress, Data, ref ParityStatus);
+			return RFFE_Transfer(SlaveAddress, RFFEExtendedRegisterReadLong, RegisterAddress, Data, ref ParityStatus);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]

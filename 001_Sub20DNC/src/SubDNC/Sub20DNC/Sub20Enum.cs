@@ -74,7 +74,7 @@ namespace Talvodex
 			SpiCpolFall = 8;
 			SpiSmplSetup = 0;
 			SpiSetupSmpl = 4;
-			SpiEnable = AdcRefVcc;
+			SpiEnable = 64;
 			SpiSlave = 16;
 			SpiLsbFirst = 32;
 			SpiMsbFirst = 0;
@@ -99,7 +99,7 @@ namespace Talvodex
 			SpiSS_HI = 13;
 			SpiSS_L = 7;
 			RsRxEnable = 128;
-			RsTxEnable = AdcRefVcc;
+			RsTxEnable = 64;
 			RsChar5 = 0;
 			RsChar6 = 2;
 			RsChar7 = 4;
@@ -119,7 +119,7 @@ namespace Talvodex
 			FifoClear = 256;
 			FifoReadFull = 512;
 			FpwmEnable = 1;
-			FpwmEn0 = AdcEnable;
+			FpwmEn0 = 32768;
 			FpwmEn1 = 8192;
 			FpwmEn2 = 2048;
 			AdcRef256 = 192;
@@ -654,7 +654,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VRet = Module1.sub_mdio22(VHandle, 129, PhyAddr, RegAddr, Data, null);
+			VRet = Module1.sub_mdio22(VHandle, Mdio22Write, PhyAddr, RegAddr, Data, null);
 			last_err = VRet;
 
 			if (0 == VRet)
@@ -676,7 +676,7 @@ namespace Talvodex
 				return false;
 			}
 
-            VRet = Module1.sub_mdio45(VHandle, 0, PortAddr, DevAddr, Address, null);
+            VRet = Module1.sub_mdio45(VHandle, Mdio45Addr, PortAddr, DevAddr, Address, null);
 			last_err = VRet;
 			if (0 == VRet)
 				return true;
@@ -697,7 +697,7 @@ namespace Talvodex
 				return false;
 			}
 
-			VRet = Module1.sub_mdio45(VHandle, 1, PortAddr, DevAddr, Data, null);
+			VRet = Module1.sub_mdio45(VHandle, Mdio45Write, PortAddr, DevAddr, Data, null);
 			last_err = VRet;
 
 			if (0 == VRet)

@@ -821,6 +821,14 @@ namespace Talvodex
 			if (Handle != 0)
 			{
 				this.last_err = Module1.sub_close((void*)Handle);
+				if (0 == this.last_err && (void*)Handle == handle)
+				{
+					this.handle = null;
+				}
+			}
+			else
+			{
+				this.last_err = 18;
 			}
 			return 0 == this.last_err;
 		}
@@ -844,6 +852,14 @@ namespace Talvodex
 			if (Handle != 0L)
 			{
 				this.last_err = Module1.sub_close((void*)Handle);
+				if (0 == this.last_err && (void*)Handle == handle)
+				{
+					this.handle = null;
+				}
+			}
+			else
+			{
+				this.last_err = 18;
 			}
 			return 0 == this.last_err;
 		}

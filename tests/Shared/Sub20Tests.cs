@@ -53,12 +53,14 @@ namespace Sub20Tests
 				Assert.NotEqual(0UL, handle);
 				Assert.Equal((long)handle, handle_i);
 				Assert.True(dev.Close());
+				AssertFails(dev.CloseHandle(0), dev, 18);
 				AssertFails(dev.Close(), dev, 18);
 				Assert.True(dev.Open(devices.GetNext(0)));
 				Assert.True(dev.GetHandle(ref handle));
 				Assert.True(dev.CloseHandle(handle));
 				Assert.False(dev.CloseHandle_i((long)handle));
 				Assert.NotEqual(0, dev.GetLastError());
+				AssertFails(dev.Close(), dev, 18);
 			}
 		}
 

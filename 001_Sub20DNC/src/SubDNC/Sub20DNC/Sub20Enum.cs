@@ -790,6 +790,14 @@ namespace Talvodex
 			if (Handle != 0)
 			{
 				last_err = Module1.sub_close((void*) Handle);
+				if (0 == last_err && (void*) Handle == handle)
+				{
+					handle = null;
+				}
+			}
+			else
+			{
+				last_err = 18;
 			}
 
 			if (0 == last_err)
@@ -817,6 +825,14 @@ namespace Talvodex
 			if (Handle != 0)
 			{
 				last_err = Module1.sub_close((void*) Handle);
+				if (0 == last_err && (void*) Handle == handle)
+				{
+					handle = null;
+				}
+			}
+			else
+			{
+				last_err = 18;
 			}
 
 			if (0 == last_err)

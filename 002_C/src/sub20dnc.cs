@@ -238,6 +238,7 @@ namespace Talvodex
 		public unsafe bool Open(ulong @ref)
 		{
 			void* h;
+			ReleaseHandle();
 			h = Module1.sub_open((void*)@ref);
 			this.handle = h;
 			if (null == h)
@@ -252,6 +253,7 @@ namespace Talvodex
 		public unsafe bool OpenEx(long @ref)
 		{
 			void* h;
+			ReleaseHandle();
 			h = Module1.sub_open((void*)@ref);
 			this.handle = h;
 			if (null == h)
@@ -273,6 +275,7 @@ namespace Talvodex
 			{
 				if (i == index)
 				{
+					ReleaseHandle();
 					h = Module1.sub_open(device);
 					this.handle = h;
 					if (null == h)

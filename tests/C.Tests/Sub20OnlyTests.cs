@@ -16,6 +16,8 @@ namespace Sub20Tests
 				ulong handle = 0;
 				Assert.True(dev.GetHandle(ref handle));
 				Assert.NotEqual(0UL, handle);
+				Assert.True(dev.OpenByIndex(0));
+				Assert.False(dev.CloseHandle(handle));
 				Assert.True(dev.Close());
 				Assert.False(dev.OpenByIndex(2));
 				Assert.Equal((int)Error.NoDev, dev.GetLastError());

@@ -52,6 +52,8 @@ namespace Sub20Tests
 				Assert.True(dev.GetHandle_i(ref handle_i));
 				Assert.NotEqual(0UL, handle);
 				Assert.Equal((long)handle, handle_i);
+				Assert.True(dev.Open(devices.GetNext(0)));
+				Assert.False(dev.CloseHandle(handle));
 				Assert.True(dev.Close());
 				AssertFails(dev.CloseHandle(0), dev, 18);
 				AssertFails(dev.Close(), dev, 18);

@@ -181,6 +181,7 @@ namespace Talvodex
 		{
 			void* VResult;
 
+			ReleaseHandle();
 			VResult = (void*)Module1.sub_open(@ref);
 			handle = VResult;
 			
@@ -198,6 +199,7 @@ namespace Talvodex
 		{
 			void* VResult;
 
+			ReleaseHandle();
 			VResult = (void*)Module1.sub_open(@ref);
 			handle = VResult;
 			
